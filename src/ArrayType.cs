@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public enum ArrayType
+{
+	Float,
+	Int32,
+	Bool,
+	String,
+	Vector2,
+	Vector3,
+	Quaternion,
+	Color
+};

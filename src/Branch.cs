@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Branch {
+	public string name;
+	public TextField[] textFields;
+}
