@@ -1,0 +1,10 @@
+// The Intro scene: a placeholder until its issue lands.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Intro()
+	{
+		Obj("Intro");
+	}
+}

@@ -1,0 +1,10 @@
+// The Menu scene: a placeholder until its issue lands.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Menu()
+	{
+		Obj("Menu");
+	}
+}
