@@ -54,8 +54,8 @@ public class BuildX : MonoBehaviour {
 							else {
 								if ( (childTag == "Rail") ) {
 									// A rail with zero or negative z scale is stored as code 6 and
-									// a positive one as code 4; Load restores only code 4 with a
-									// halved z scale.
+									// a positive one as code 4; Load gives both a halved z scale,
+									// negative for code 6.
 									if ( (child.localScale.z <= 0) ) {
 										blocktag = 6;
 									}
@@ -215,6 +215,7 @@ public class BuildX : MonoBehaviour {
 									g4.transform.parent  = BuildTransform;
 									g4.transform.localScale  = new Vector3( g4.transform.localScale.x, g4.transform.localScale.y, g4.transform.localScale.z/2f );
 									g4.renderer.material  = RailMat;
+									g4.tag  = "Rail";
 								}
 								else {
 									if ( h.x <= 5f ) {
@@ -239,6 +240,8 @@ public class BuildX : MonoBehaviour {
 																));
 											g6.transform.parent  = BuildTransform;
 											g6.renderer.material  = RailMat;
+											g6.transform.localScale  = new Vector3( g6.transform.localScale.x, g6.transform.localScale.y, -g6.transform.localScale.z/2f );
+											g6.tag  = "Rail";
 										}
 										else {
 											if ( h.x <= 7f ) {
@@ -323,6 +326,7 @@ public class BuildX : MonoBehaviour {
 									g4.transform.parent  = BuildTransform;
 									g4.transform.localScale  = new Vector3( g4.transform.localScale.x, g4.transform.localScale.y, g4.transform.localScale.z/2f );
 									g4.renderer.material  = RailMat;
+									g4.tag  = "Rail";
 								}
 								else {
 									if ( h.x <= 5f ) {
@@ -345,6 +349,8 @@ public class BuildX : MonoBehaviour {
 																));
 											g6.transform.parent  = BuildTransform;
 											g6.renderer.material  = RailMat;
+											g6.transform.localScale  = new Vector3( g6.transform.localScale.x, g6.transform.localScale.y, -g6.transform.localScale.z/2f );
+											g6.tag  = "Rail";
 										}
 										else {
 											if ( h.x <= 7f ) {
