@@ -187,32 +187,13 @@ public IEnumerator dLoad0(int x)
 		}
 		else
 		{
-			string[] temparray = UserLevelNames;
-			float[] tempfarray = UserLevelRate;
-			
-			temparray = UserLevelNames;
-			UserLevelNames = new string[x+20];
-			UserLevelNames = temparray;
-			
-			temparray = UserLevelId;
-			UserLevelId = new string[x+20];
-			UserLevelId = temparray;
-			
-			temparray = UserLevelStr;
-			UserLevelStr = new string[x+20];
-			UserLevelStr = temparray;
-			
-			temparray = UserLevelDesc;
-			UserLevelDesc = new string[x+20];
-			UserLevelDesc = temparray;
-			
-			temparray = UserLevelNick;
-			UserLevelNick = new string[x+20];
-			UserLevelNick = temparray;
-			
-			tempfarray = UserLevelRate;
-			UserLevelRate = new float[x+20];
-			UserLevelRate = tempfarray;
+			// A later page goes after the rows already shown.
+			System.Array.Resize(ref UserLevelNames, x+dataLines.Length-1);
+			System.Array.Resize(ref UserLevelId, x+dataLines.Length-1);
+			System.Array.Resize(ref UserLevelStr, x+dataLines.Length-1);
+			System.Array.Resize(ref UserLevelDesc, x+dataLines.Length-1);
+			System.Array.Resize(ref UserLevelNick, x+dataLines.Length-1);
+			System.Array.Resize(ref UserLevelRate, x+dataLines.Length-1);
 		}
 			
 		for(int i=0; i<dataLines.Length-1; i++)
@@ -220,14 +201,14 @@ public IEnumerator dLoad0(int x)
 			string[] dataPair = dataLines[i].Split(commaChar);
 			if(dataPair.Length > 1)
 			{	
-				if(dataPair[0] != null) UserLevelId[i] = dataPair[0];
+				if(dataPair[0] != null) UserLevelId[x+i] = dataPair[0];
 				
-				if(dataPair[1] != null) UserLevelNick[i] = dataPair[1];
+				if(dataPair[1] != null) UserLevelNick[x+i] = dataPair[1];
 				
-				if(dataPair[2] != null) UserLevelNames[i] = dataPair[2];
-				if(dataPair[3] != null) UserLevelDesc[i] = dataPair[3];
-				if(dataPair[4] != null) UserLevelStr[i] = dataPair[4];
-				if(dataPair[5] != null) UserLevelRate[i] = float.Parse(dataPair[5]);
+				if(dataPair[2] != null) UserLevelNames[x+i] = dataPair[2];
+				if(dataPair[3] != null) UserLevelDesc[x+i] = dataPair[3];
+				if(dataPair[4] != null) UserLevelStr[x+i] = dataPair[4];
+				if(dataPair[5] != null) UserLevelRate[x+i] = float.Parse(dataPair[5]);
 			}
 		}
 		
@@ -368,13 +349,13 @@ public void Update ()
 	
 	if(StarSelect!=5)
 	{
+		a = StarSelect+1;
 		StarSelect = 5;
 		
 	//Now you can determine what rating the user chose on a specific Level.
 	
-		if(!rateStr[0].Contains(","+referenced+"."))
+		if(!rateStr[0].Contains(","+UserLevelId[referenced]+"."))
 		{
-			a = StarSelect++;
 			StartCoroutine(Rate(a));
 		}
 	}
@@ -427,7 +408,8 @@ public void Update ()
 
 public IEnumerator Rate(int rate)
 {
-	string rate_URL = ("http://"+WebSiteLink+"/Rate.php?id="+referenced+"&rating="+rate);
+	string id = UserLevelId[referenced];
+	string rate_URL = ("http://"+WebSiteLink+"/Rate.php?id="+id+"&rating="+rate);
 	
 	WWW rateReader = new WWW(rate_URL);
 	
@@ -443,12 +425,12 @@ public IEnumerator Rate(int rate)
 	
 	if(rateReader.error == null || rateReader.error == String.Empty)
 	{
-		rateStr[0] += referenced+"."+rate+",";
+		rateStr[0] += id+"."+rate+",";
 		PlayerPrefs.SetString("Rated", rateStr[0]);
 	}
 	else
 	{
-		rateStr[1] += referenced+"."+rate+",";
+		rateStr[1] += id+"."+rate+",";
 		PlayerPrefs.SetString("ToUpload", rateStr[1]);
 	}
 }
@@ -584,7 +566,7 @@ public IEnumerator Start ()
 		}
 	
 	if(!PlayerPrefs.HasKey("Rated"))
-		PlayerPrefs.SetString("Rated", ",");
+		PlayerPrefs.SetString("Rated", rateStr[0] = ",");
 	
 	else
 	{
@@ -676,6 +658,9 @@ public void OnGUI ()
 		GUI.skin.label.fontSize = SelectionSize;
 				
 		GUI.Label(ldescRect, UserLevelDesc[referenced]);
+		
+		GUI.Label(RateLabel, "Rating: "+UserLevelRate[referenced]);
+		StarSelect = GUI.SelectionGrid(StarsRect, StarSelect, StarSys, 5);
 		
 		
 		if(GUI.Button(BackRect, HomePic2))

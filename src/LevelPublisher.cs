@@ -182,10 +182,12 @@ public class LevelPublisher : MonoBehaviour {
 					}
 				}
 			
-			else if (AsyncLevelSave is AsyncNickname) 
+			else if (AsyncLevelSave is AsyncNickname) {
+				report = AsyncLevelSave.responsefromserver;
 				if (report.Contains ("nick-taken")) 
 					report = "Nickname already in use";
-				else if (report.Contains ("nick-changed")) state = StateToActivate.Upload;
+				else if (report.Contains ("nick-changed")) { state = StateToActivate.Upload; report = ""; }
+			}
 
 			Debug.Log(report);
 			arr = false;
@@ -200,6 +202,7 @@ public class LevelPublisher : MonoBehaviour {
 		{
 			if (kb.text.Length > 12)
 				kb.text = kb.text.Substring(0,12);			
+			nnString = kb.text;
 		}
 		else if(box){
 		if (kb.text.Length > 200)
@@ -212,6 +215,7 @@ public class LevelPublisher : MonoBehaviour {
 		
 		if (kb != null && kb.done && PlayerPrefs.HasKey("GCname") && kbool) {
 			kbool = false; 
+			kb = null;
 			if (AsyncLevelSave != null)
 				AsyncLevelSave.Abort ();
 			

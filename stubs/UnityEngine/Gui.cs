@@ -1,6 +1,6 @@
 // Stand-in for Unity's immediate-mode GUI. Rectangles have a top-left origin; groups and windows
 // offset and clip what is inside them. A control is pressed when this frame's mouse release falls
-// inside it. Every control drawn is recorded for the host's `look` and `tap`.
+// inside it (the first one drawn there). Every control drawn is recorded for the host's `look` and `tap`.
 using System;
 using System.Collections.Generic;
 
@@ -52,8 +52,14 @@ namespace UnityEngine
 			Place(r, out visible);
 			if (visible.width <= 0 || visible.height <= 0) return false;
 			Host.controls.Add(new Host.GuiControl { kind = kind, label = label ?? "", rect = visible });
-			return clickable && Input.GetMouseButtonUp(0) && visible.Contains(Pointer);
+			// As in Unity, the first control drawn under the pointer takes the click; later ones don't.
+			if (!clickable || pressedIn == Host.controls || !Input.GetMouseButtonUp(0) || !visible.Contains(Pointer)) return false;
+			pressedIn = Host.controls;
+			return true;
 		}
+
+		/// <summary>The frame's list of controls, once one of them has taken the click.</summary>
+		static object pressedIn;
 
 		static string Name(Texture t) { return t != null ? t.name : ""; }
 

@@ -30,6 +30,8 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		/// <summary>Callbacks that the next frame runs first (Social's answers).</summary>
+		internal static readonly List<Action> later = new List<Action>();
 		internal static List<GuiControl> controls = new List<GuiControl>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -66,7 +68,7 @@ namespace UnityEngine
 		/// <summary>Starts afresh: no objects, prefs from the file, the signed-in player, the level server as proxy.</summary>
 		public static void Init(string prefsFile, string player, string levelServer, int width = 960, int height = 640, float dpi = 0)
 		{
-			objects.Clear(); prefabs.Clear(); destroyQueue.Clear(); coroutines.Clear(); controls.Clear(); Lines.Clear();
+			objects.Clear(); prefabs.Clear(); destroyQueue.Clear(); coroutines.Clear(); later.Clear(); controls.Clear(); Lines.Clear();
 			pendingLevel = null; building = false; frame = 0; time = 0; keyboard = null;
 			socialUser = string.IsNullOrEmpty(player) ? null : player;
 			Social.localUser = new LocalUser();
@@ -364,6 +366,7 @@ namespace UnityEngine
 			frame++;
 			time = frame * (double)Step;
 			if (pendingLevel != null) LoadPending();
+			foreach (Action a in later.ToArray()) { later.Remove(a); a(); }
 			foreach (Behaviour b in LiveBehaviours().ToArray())
 			{
 				if (b.started || !b.enabled || b.destroyed || !b.gameObject.activeInHierarchy) continue;
@@ -474,13 +477,15 @@ namespace UnityEngine
 			Frame();
 		}
 
-		/// <summary>The open on-screen keyboard gets the text and is done.</summary>
+		/// <summary>The open on-screen keyboard gets the text, as typed, then is done a frame later.</summary>
 		public static bool Type(string text)
 		{
-			if (keyboard == null || keyboard.done) return false;
-			keyboard.text = text;
-			keyboard.done = true;
-			keyboard.active = false;
+			TouchScreenKeyboard kb = keyboard;
+			if (kb == null || kb.done) return false;
+			kb.text = text;
+			Frame();
+			kb.done = true;
+			kb.active = false;
 			Frame();
 			return true;
 		}

@@ -214,12 +214,15 @@ namespace UnityEngine
 	{
 		public string userName { get; private set; } = "";
 		public bool authenticated { get; private set; }
-		/// <summary>Succeeds with the player the host names, fails with none.</summary>
+		/// <summary>Succeeds with the player the host names, fails with none; as in Unity, the answer comes later (next frame).</summary>
 		public void Authenticate(Action<bool> callback)
 		{
-			authenticated = !string.IsNullOrEmpty(Host.socialUser);
-			userName = authenticated ? Host.socialUser : "";
-			if (callback != null) callback(authenticated);
+			Host.later.Add(() =>
+			{
+				authenticated = !string.IsNullOrEmpty(Host.socialUser);
+				userName = authenticated ? Host.socialUser : "";
+				if (callback != null) callback(authenticated);
+			});
 		}
 	}
 
