@@ -1,4 +1,6 @@
 // Starts the game as the example does, with fresh prefs, and drives it with typed commands.
+using System;
+using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -14,6 +16,31 @@ static class Play
 		Host.Out = null;
 		Scenes.Carousel = carousel;
 		Scenes.Start(prefs, socialUser, levelServer, scene);
+	}
+
+	static Process server;
+
+	static Play() { AppDomain.CurrentDomain.ProcessExit += (s, e) => Stop(); }
+
+	/// <summary>A fresh level server on a free loopback port: "127.0.0.1:PORT". It is stopped by the next call or at the end.</summary>
+	public static string Server()
+	{
+		Stop();
+		// The tests run from tests/bin/CONFIG/TFM; the server is built beside them in stubs/LevelServer/bin/CONFIG/TFM.
+		string bin = AppContext.BaseDirectory.TrimEnd('/', '\\'), tfm = Path.GetFileName(bin), config = Path.GetFileName(Path.GetDirectoryName(bin));
+		string dll = Path.GetFullPath(Path.Combine(bin, "../../../../stubs/LevelServer/bin", config, tfm, "LevelServer.dll"));
+		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" 0") { RedirectStandardOutput = true, UseShellExecute = false });
+		string line = server.StandardOutput.ReadLine() ?? "";
+		Assert.StartsWith("listening on ", line);
+		return line.Substring("listening on ".Length);
+	}
+
+	static void Stop()
+	{
+		if (server == null) return;
+		try { server.Kill(); } catch (InvalidOperationException) { }
+		server.Dispose();
+		server = null;
 	}
 
 	public static void Do(params string[] commands)

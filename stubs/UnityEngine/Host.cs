@@ -485,6 +485,11 @@ namespace UnityEngine
 			return true;
 		}
 
+		public static void Pause()
+		{
+			foreach (Behaviour b in LiveBehaviours().ToArray()) Call(b, "OnApplicationPause");
+		}
+
 		public static void Quit()
 		{
 			foreach (Behaviour b in LiveBehaviours().ToArray()) Call(b, "OnApplicationQuit");
@@ -642,6 +647,9 @@ namespace UnityEngine
 				case "prefs":
 					foreach (KeyValuePair<string, object> kv in PlayerPrefs.values.OrderBy(kv => kv.Key, StringComparer.Ordinal))
 						Print(kv.Key + " = " + PlayerPrefs.Show(kv.Value));
+					break;
+				case "pause":
+					Pause();
 					break;
 				case "quit":
 					Quit();
