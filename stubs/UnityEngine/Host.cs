@@ -79,6 +79,7 @@ namespace UnityEngine
 			PlayerPrefs.Load(prefsFile);
 			IWebProxy proxy = string.IsNullOrEmpty(levelServer) ? new WebProxy() : new WebProxy("http://" + levelServer);
 			HttpClient.DefaultProxy = proxy;
+			WWW.client = null;
 #pragma warning disable SYSLIB0014
 			WebRequest.DefaultWebProxy = proxy;
 #pragma warning restore SYSLIB0014

@@ -174,7 +174,8 @@ namespace UnityEngine
 	/// <summary>A real HTTP GET, or a POST of the form's fields. Coroutines that yield it wait until it is done.</summary>
 	public class WWW : IDisposable
 	{
-		static HttpClient client;
+		/// <summary>Made anew by Host.Init, so it goes through the proxy of that start.</summary>
+		internal static HttpClient client;
 		readonly Task task;
 		string body, failure;
 
@@ -182,7 +183,7 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
-			if (client == null) client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+			if (client == null) client = new HttpClient(new HttpClientHandler { Proxy = HttpClient.DefaultProxy }) { Timeout = TimeSpan.FromSeconds(10) };
 			task = Fetch(url, form);
 		}
 
