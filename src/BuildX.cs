@@ -382,6 +382,14 @@ public class BuildX : MonoBehaviour {
 				}
 			}
 	
+	/// <summary>
+	/// Load(string), then SetPillars, which needs the loaded blocks.
+	/// </summary>
+	public virtual IEnumerator  LoadAndSetPillars ( string key ) {
+				yield return StartCoroutine( Load( key ) );
+				SetPillars();
+			}
+	
 	public virtual IEnumerator  TestFailed (   ) {
 		
 				((TextMesh)Message.GetComponent( typeof(TextMesh))).text = "NO START or END";

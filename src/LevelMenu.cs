@@ -231,8 +231,7 @@ public class LevelMenu : MonoBehaviour
 		{
 			if(PlayerPrefs.HasKey(TempI+1+""))
 			{
-				StartCoroutine(BuildX.Load(TempI+1+""));
-				BuildX.SetPillars();
+				BuildX.StartCoroutine(BuildX.LoadAndSetPillars(TempI+1+""));
 			}
 		}
 		

@@ -85,6 +85,7 @@ public class LevelMenu2 : MonoBehaviour
 		UPPV3.z = UPPV3.y / (float)Screen.width * 2f;
 		LevelSelectionPosition = (int)LevelSelection.position.x;
 		Ray rayst = Camera.main.ScreenPointToRay(new Vector3(0f, 0f, 0f));
+		Physics.Raycast(rayst, out hitch);
 		yield return new WaitForSeconds(1.5f);
 	}
 

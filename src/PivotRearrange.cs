@@ -312,8 +312,7 @@ public partial class PivotRearrange : MonoBehaviour
         else if (PlayerPrefs.HasKey((CurrentLevel + 1) + ""))
         {
             XBuild.Purge();
-            StartCoroutine(XBuild.Load((CurrentLevel + 1) + ""));
-            XBuild.SetPillars();
+            StartCoroutine(XBuild.LoadAndSetPillars((CurrentLevel + 1) + ""));
         }
         cameraTransform.position = CurrentObject.position;
     }
