@@ -330,11 +330,11 @@ public partial class PivotRearrange : MonoBehaviour
         deadbool = false;
         OrientationInt = 4;
         GameObject[] removeThis = GameObject.FindGameObjectsWithTag("ResetRemove");
-        // Undoes each Warp fill: the tile moves back out of its FillCube, gets its tag and scale
-        // again, and the cube is removed.
+        // Undoes each Warp fill: the tile (the FillCube's last child, after the cube's own) moves
+        // back out of its FillCube, gets its tag and scale again, and the cube is removed.
         foreach (GameObject ua in removeThis)
         {
-            Transform ub = ua.transform.GetChild(0);
+            Transform ub = ua.transform.GetChild(ua.transform.childCount - 1);
             ub.parent = ua.transform.parent;
             ub.tag = "Warp";
             ub.localScale = lScale;

@@ -241,7 +241,9 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
+		Color tint = Color.white;
+		/// <summary>Kept as 32-bit colour, as Unity does: each channel is held within 0..1.</summary>
+		public Color color { get { return tint; } set { tint = new Color(Mathf.Clamp01(value.r), Mathf.Clamp01(value.g), Mathf.Clamp01(value.b), Mathf.Clamp01(value.a)); } }
 		public int fontSize;
 		public float characterSize = 1;
 		public TextAnchor anchor = TextAnchor.UpperLeft;

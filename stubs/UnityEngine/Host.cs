@@ -570,7 +570,7 @@ namespace UnityEngine
 					TextMesh m = c as TextMesh;
 					if (t != null && t.enabled && !string.IsNullOrEmpty(t.text)) Print("guitext " + g.name + " \"" + t.text.Replace("\r", "").Replace("\n", "\\n") + "\" at " + Point(Centre(t.ScreenRect)));
 					if (x != null && x.enabled && OnScreen(x.ScreenRect)) Print("guitexture " + g.name + (x.texture != null ? " [" + x.texture.name + "]" : "") + " at " + Point(Centre(x.ScreenRect)));
-					if (m != null && !string.IsNullOrEmpty(m.text)) Print("textmesh " + g.name + " \"" + m.text.Replace("\n", "\\n") + "\"");
+					if (m != null && !string.IsNullOrEmpty(m.text) && m.color.a > 0) Print("textmesh " + g.name + " \"" + m.text.Replace("\n", "\\n") + "\"");
 				}
 			foreach (GameObject g in GameObject.Live())
 			{
