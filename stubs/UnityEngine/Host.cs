@@ -81,6 +81,7 @@ namespace UnityEngine
 			PlayerPrefs.Load(prefsFile);
 			IWebProxy proxy = string.IsNullOrEmpty(levelServer) ? new WebProxy() : new WebProxy("http://" + levelServer);
 			HttpClient.DefaultProxy = proxy;
+			WWW.client = null;
 #pragma warning disable SYSLIB0014
 			WebRequest.DefaultWebProxy = proxy;
 #pragma warning restore SYSLIB0014
@@ -490,6 +491,11 @@ namespace UnityEngine
 			return true;
 		}
 
+		public static void Pause()
+		{
+			foreach (Behaviour b in LiveBehaviours().ToArray()) Call(b, "OnApplicationPause");
+		}
+
 		public static void Quit()
 		{
 			foreach (Behaviour b in LiveBehaviours().ToArray()) Call(b, "OnApplicationQuit");
@@ -575,7 +581,7 @@ namespace UnityEngine
 					TextMesh m = c as TextMesh;
 					if (t != null && t.enabled && !string.IsNullOrEmpty(t.text)) Print("guitext " + g.name + " \"" + t.text.Replace("\r", "").Replace("\n", "\\n") + "\" at " + Point(Centre(t.ScreenRect)));
 					if (x != null && x.enabled && OnScreen(x.ScreenRect)) Print("guitexture " + g.name + (x.texture != null ? " [" + x.texture.name + "]" : "") + " at " + Point(Centre(x.ScreenRect)));
-					if (m != null && !string.IsNullOrEmpty(m.text)) Print("textmesh " + g.name + " \"" + m.text.Replace("\n", "\\n") + "\"");
+					if (m != null && !string.IsNullOrEmpty(m.text) && m.color.a > 0) Print("textmesh " + g.name + " \"" + m.text.Replace("\n", "\\n") + "\"");
 				}
 			foreach (GameObject g in GameObject.Live())
 			{
@@ -647,6 +653,9 @@ namespace UnityEngine
 				case "prefs":
 					foreach (KeyValuePair<string, object> kv in PlayerPrefs.values.OrderBy(kv => kv.Key, StringComparer.Ordinal))
 						Print(kv.Key + " = " + PlayerPrefs.Show(kv.Value));
+					break;
+				case "pause":
+					Pause();
 					break;
 				case "quit":
 					Quit();
