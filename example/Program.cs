@@ -11,9 +11,10 @@ public static class Program
 		for (int i = 0; i < args.Length; i++)
 			if (args[i] == "--carousel" && i + 1 < args.Length) Scenes.Carousel = args[++i];
 			else scene = args[i];
+		string[] screen = (Environment.GetEnvironmentVariable("SCREEN") ?? "960x640").Split('x');
 		Scenes.Start(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "PlayerPrefs.txt",
 			Environment.GetEnvironmentVariable("SOCIAL_USER"),
-			Environment.GetEnvironmentVariable("LEVEL_SERVER"), scene);
+			Environment.GetEnvironmentVariable("LEVEL_SERVER"), scene, int.Parse(screen[0]), int.Parse(screen[1]));
 		string line;
 		while ((line = Console.ReadLine()) != null)
 			if (!Host.Command(line)) return 0;

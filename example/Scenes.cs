@@ -21,10 +21,10 @@ public static partial class Scenes
 		Host.Register("Thank", Thank);
 	}
 
-	/// <summary>Starts the host with these settings and loads the first scene.</summary>
-	public static void Start(string prefsFile, string socialUser, string levelServer, string scene)
+	/// <summary>Starts the host with these settings (and screen size) and loads the first scene.</summary>
+	public static void Start(string prefsFile, string socialUser, string levelServer, string scene, int width = 960, int height = 640)
 	{
-		Host.Init(prefsFile, socialUser, levelServer);
+		Host.Init(prefsFile, socialUser, levelServer, width, height);
 		Register();
 		Application.LoadLevel(scene);
 		Host.Frame();
