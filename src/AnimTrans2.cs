@@ -268,7 +268,7 @@ public class AnimTrans2 : MonoBehaviour {
 	
 	/// <summary>
 	/// A request above 2 means a score fade; every fourth one, counted in ADPlier, shows the ad.
-	/// ADPlier starts at 1, so the first ad comes on the third score fade.
+	/// ADPlier starts at 1, so the first ad comes on the fourth score fade.
 	/// </summary>
 	public void Fade(int request, string scene){
 		Anim = request;
