@@ -261,7 +261,9 @@ public class BuildEditorGui : MonoBehaviour
 			if(GameObject.FindWithTag("Respawn") && GameObject.FindWithTag("Finish"))
 			{
 				PR.gameObject.SetActive(true);
-				StartCoroutine(XBuild.Test());
+				// Started on the play camera: this object is switched off below, which would stop
+				// the coroutine before it clears its message.
+				PR.StartCoroutine(XBuild.Test());
 				PR.Reset();
 				// Disabling this object hides the editor GUI while the test runs.
 				gameObject.SetActive(false);
@@ -277,7 +279,49 @@ public class BuildEditorGui : MonoBehaviour
 			StartCoroutine(XBuild.RemoveBlocks());
 		
 		levelNameInt = GUI.SelectionGrid(namingRect ,levelNameInt, levelNamesStringArray, 2);
+		// A picked slot saves or loads the level under its name, then the slot grid slides out.
+		if(levelNameInt != 8)
+		{
+			if(saveMode)
+			{
+				StartCoroutine(XBuild.Build(levelNameInt));
+				levelNamesStringArray[levelNameInt] = OverrideTex;
+			} else
+				StartCoroutine(XBuild.Load(levelNameInt));
+			Selectbox = false;
+			levelNameInt = 8;
+		}
+	}
+	
+	public void Update()
+	{
+		// The tool grid hangs under its toggle while Toolbox is on; the slot grid comes in from the
+		// right to the middle while Selectbox is on (on a wide screen further right it would lie
+		// under the help and home buttons).
+		playerRect.y = Mathf.SmoothDamp(playerRect.y, Toolbox ? windowRect.height : -6 * SelectionSize - 5, ref SmoothSpeed, 0.2f);
+		namingRect.x = Mathf.SmoothDamp(namingRect.x, Selectbox ? (Screen.width - namingRect.width) / 2 : Screen.width + 5, ref SmoothSpeed2, 0.2f);
 		
+		// A tap in the build area that does not move (a moving touch pans the camera): on a placed
+		// block it removes the block, on the build plane it puts the chosen block on the whole-unit
+		// grid at height 0, where BuildX.Load puts blocks too.
+		if(Input.GetMouseButtonDown(0))
+			place = !Selectbox && activeRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
+			place = false;
+		RaycastHit hit;
+		if(place && Input.GetMouseButtonUp(0) && Physics.Raycast(MainCam.ScreenPointToRay(Input.mousePosition), out hit))
+		{
+			place = false;
+			if(hit.transform.parent == BuildTransform)
+				Destroy(hit.transform.gameObject);
+			else if(hit.transform.tag == "BuildPlane" && toolbarInt < 8)
+			{
+				Vector3 cell = BuildTransform.InverseTransformPoint(new Vector3(hit.point.x, 0, hit.point.z));
+				curhold = (Transform)Instantiate(toolbarGameObjects[toolbarInt]);
+				curhold.parent = BuildTransform;
+				curhold.localPosition = new Vector3(Mathf.Round(cell.x), cell.y, Mathf.Round(cell.z));
+			}
+		}
 	}
 	
 	public void Main()

@@ -408,7 +408,7 @@ public class BuildX : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator  Test (   ) {
 		
-				CloneTransform = (Transform)(
+				Transform copy = (Transform)(
 						Instantiate( 
 							BuildTransform,
 							new Vector3( 0f, 3f, 0f ),
@@ -417,7 +417,7 @@ public class BuildX : MonoBehaviour {
 					);
 				// A scale of 2 doubles block spacing as well: a block at local x = 3 ends up at
 				// world x = 6.
-				CloneTransform.localScale  = new Vector3( 2f, 2f, 2f );
+				copy.localScale  = new Vector3( 2f, 2f, 2f );
 				(
 					BuildTransform.gameObject
 				).SetActive( false );

@@ -1,6 +1,7 @@
 // Stand-in for Unity's immediate-mode GUI. Rectangles have a top-left origin; groups and windows
 // offset and clip what is inside them. A control is pressed when this frame's mouse release falls
-// inside it. Every control drawn is recorded for the host's `look` and `tap`.
+// inside it and no control drawn before it this frame took the release. Every control drawn is
+// recorded for the host's `look` and `tap`.
 using System;
 using System.Collections.Generic;
 
@@ -26,6 +27,7 @@ namespace UnityEngine
 		public static GUISkin skin = new GUISkin();
 		static readonly Stack<Rect> groups = new Stack<Rect>();
 		static int dragging = -1;
+		internal static bool used;
 
 		internal static void BeginFrame() { groups.Clear(); }
 
@@ -37,7 +39,8 @@ namespace UnityEngine
 			{
 				Rect g = groups.Peek();
 				r = new Rect(r.x + g.x, r.y + g.y, r.width, r.height);
-				clip = g;
+				float gx = Math.Max(g.xMin, 0), gy = Math.Max(g.yMin, 0);
+				clip = new Rect(gx, gy, Math.Min(g.xMax, Screen.width) - gx, Math.Min(g.yMax, Screen.height) - gy);
 			}
 			float x0 = Math.Max(r.xMin, clip.xMin), y0 = Math.Max(r.yMin, clip.yMin);
 			visible = new Rect(x0, y0, Math.Min(r.xMax, clip.xMax) - x0, Math.Min(r.yMax, clip.yMax) - y0);
@@ -52,7 +55,9 @@ namespace UnityEngine
 			Place(r, out visible);
 			if (visible.width <= 0 || visible.height <= 0) return false;
 			Host.controls.Add(new Host.GuiControl { kind = kind, label = label ?? "", rect = visible });
-			return clickable && Input.GetMouseButtonUp(0) && visible.Contains(Pointer);
+			// The first control the release falls in uses it up, as Unity's GUI events are used.
+			if (!clickable || used || !Input.GetMouseButtonUp(0) || !visible.Contains(Pointer)) return false;
+			return used = true;
 		}
 
 		static string Name(Texture t) { return t != null ? t.name : ""; }
@@ -101,11 +106,19 @@ namespace UnityEngine
 				else dragging = -1;
 			}
 			Control("window", clientRect, text, false);
-			BeginGroup(clientRect);
-			windowId = id;
-			func(id);
-			EndGroup();
+			// Unity calls the window function after the script's OnGUI, so a change it makes to
+			// the script's rect is not overwritten by what this returns.
+			windows.Add(() => { BeginGroup(clientRect); windowId = id; func(id); EndGroup(); });
 			return clientRect;
+		}
+
+		static readonly List<Action> windows = new List<Action>();
+
+		internal static void EndFrame()
+		{
+			Action[] queued = windows.ToArray();
+			windows.Clear();
+			foreach (Action w in queued) w();
 		}
 
 		static int windowId;

@@ -377,11 +377,13 @@ namespace UnityEngine
 			RunCoroutines();
 			Phase("LateUpdate");
 			controls = new List<GuiControl>();
+			GUI.used = false;
 			foreach (Behaviour b in LiveBehaviours())
 				if (b.started)
 				{
 					GUI.BeginFrame();
 					Call(b, "OnGUI");
+					GUI.EndFrame();
 				}
 			while (destroyQueue.Count > 0)
 			{

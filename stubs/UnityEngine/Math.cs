@@ -200,6 +200,17 @@ namespace UnityEngine
 			if (Math.Abs(target - current) <= maxDelta) return target;
 			return current + Sign(target - current) * maxDelta;
 		}
+		/// <summary>Moves toward target like a critically damped spring; currentVelocity carries between frames.</summary>
+		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
+		{
+			float dt = Time.deltaTime, omega = 2f / Max(0.0001f, smoothTime), x = omega * dt;
+			float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x), change = current - target;
+			float temp = (currentVelocity + omega * change) * dt;
+			currentVelocity = (currentVelocity - omega * temp) * exp;
+			float output = target + (change + temp) * exp;
+			if (target - current > 0 == output > target) { output = target; currentVelocity = 0; }
+			return output;
+		}
 		public static bool Approximately(float a, float b)
 		{
 			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1754944E-38f * 8);
