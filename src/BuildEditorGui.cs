@@ -303,9 +303,9 @@ public class BuildEditorGui : MonoBehaviour
 		
 		// A tap in the build area that does not move (a moving touch pans the camera): on a placed
 		// block it removes the block, on the build plane it puts the chosen block on the whole-unit
-		// grid at height 0, where BuildX.Load puts blocks too.
+		// grid at height 0, where BuildX.Load puts blocks too. Taps on the open publish frame are its own.
 		if(Input.GetMouseButtonDown(0))
-			place = !Selectbox && activeRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+			place = !Selectbox && !Frame.gameObject.activeSelf && activeRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
 		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
 			place = false;
 		RaycastHit hit;

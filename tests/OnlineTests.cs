@@ -23,42 +23,28 @@ public class OnlineTests
 		Assert.True(done());
 	}
 
-	static HttpClient Direct() { return new HttpClient(new HttpClientHandler { UseProxy = false }); }
-
+	/// <summary>Asks the server directly, as another player would.</summary>
 	string Get(string file)
 	{
-		using (HttpClient c = Direct()) return c.GetStringAsync("http://" + server + "/" + file).Result;
+		using (HttpClient c = new HttpClient(new HttpClientHandler { UseProxy = false })) return c.GetStringAsync("http://" + server + "/" + file).Result;
 	}
 
 	/// <summary>Another player on the server: a nickname and levels L1..Ln, each a row to the finish.</summary>
 	void Player(string user, string nick, int levels, string prefix = "L")
 	{
-		using (HttpClient c = Direct())
-		{
-			c.PostAsync("http://" + server + "/Nick.php", new StringContent("username=" + user + "&nickname=" + nick, null, "application/x-www-form-urlencoded")).Wait();
-			for (int i = 1; i <= levels; i++)
-				c.PostAsync("http://" + server + "/InsertLevel2.php", new StringContent("username=" + user + "&levelname=" + prefix + i + "&leveldesc=D" + i
-					+ "&levelstring=2,0,0;1,2,0;1,4,0;3,6,0", null, "application/x-www-form-urlencoded")).Wait();
-		}
+		Get("Nick.php?username=" + user + "&nickname=" + nick);
+		for (int i = 1; i <= levels; i++)
+			Get("InsertLevel2.php?username=" + user + "&levelname=" + prefix + i + "&leveldesc=D" + i + "&levelstring=2,0,0;1,2,0;1,4,0;3,6,0");
 	}
 
-	/// <summary>The editor's level (start and finish) with the publish frame, which opens as its Upload button does.</summary>
+	/// <summary>The editor with a start and a finish placed, and its Upload button's publish frame open.</summary>
 	void Publish(string socialUser, string levelServer, string gcName = null, string nick = null)
 	{
-		Host.Register("PublishTrial", () =>
-		{
-			GameObject level = Scenes.Obj("Level");
-			BuildX build = level.AddComponent<BuildX>();
-			build.BuildTransform = level.transform;
-			build.Message = Scenes.Mesh("Message", null, Vector3.zero, "").transform;
-			Scenes.Tile("T0", level.transform, Vector3.zero, "Respawn");
-			Scenes.Tile("T1", level.transform, new Vector3(2, 0, 0), "Finish");
-			frame = Scenes.PublishFrame(build);
-		});
-		Play.Start("PublishTrial", socialUser, levelServer, width: 640, height: 960);
+		Play.Start("BuildLevels", socialUser, levelServer, width: 640, height: 960);
 		if (gcName != null) PlayerPrefs.SetString("GCname", gcName);
 		if (nick != null) PlayerPrefs.SetString("NN", nick);
-		frame.gameObject.SetActive(true);
+		Play.Do("wait 1", "tap Start", "tap 320,480", "tap Finish", "tap 384,480", "tap Upload");
+		frame = Play.Find("PublishFrame");
 	}
 
 	[Fact]
@@ -87,7 +73,7 @@ public class OnlineTests
 	public void UploadRefusesMissingTextsBlockedWordsAndAnUnknownNickname()
 	{
 		Publish(null, server, "carl", "Carl");
-		Until(() => Shows("Upload"));
+		Until(() => Shows("Name"));
 		Play.Do("tap Upload", "wait 0.1");
 		Assert.True(Shows("Please provide a name and a description of your level"));
 		Play.Do("tap OK", "tap Name", "type crap", "tap Description", "type Easy", "tap Upload", "wait 0.1");
