@@ -206,4 +206,20 @@ public class OnlineTests
 		c.saveLevel("bob", "", "Easy", "2,0,0");
 		Assert.Equal("Name level before saving online", c.reportHolder);
 	}
+
+	[Fact]
+	public void MenuFetchesTheNewOfficialLevels()
+	{
+		Play.Start("Menu", null, server);
+		Play.Do("wait 1");
+		Assert.Equal("2,0,0;1,2,0;1,4,0;3,6,0", PlayerPrefs.GetString("37"));
+		Assert.Equal("4|6", PlayerPrefs.GetString("38Moves"));
+		Assert.Equal(38, PlayerPrefs.GetInt("MaxLevel"));
+		Assert.True(Play.Find("UpdateNotice").gameObject.activeSelf);
+		Assert.False(Play.Find("FetchLevels").GetComponent<FetchLevels>().arr.enabled);
+		Play.Start("Menu");
+		Play.Do("wait 1");
+		Assert.False(PlayerPrefs.HasKey("37") || Play.Find("UpdateNotice").gameObject.activeSelf);
+		Assert.Equal(36, PlayerPrefs.GetInt("MaxLevel"));
+	}
 }
