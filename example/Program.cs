@@ -15,6 +15,7 @@ public static class Program
 		Scenes.Start(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "PlayerPrefs.txt",
 			Environment.GetEnvironmentVariable("SOCIAL_USER"),
 			Environment.GetEnvironmentVariable("LEVEL_SERVER"), scene, int.Parse(screen[0]), int.Parse(screen[1]));
+		Host.Pace = 0.1;
 		string line;
 		while ((line = Console.ReadLine()) != null)
 			if (!Host.Command(line)) return 0;

@@ -398,10 +398,23 @@ namespace UnityEngine
 			ClearInput();
 		}
 
+		/// <summary>
+		/// Real seconds spent on each second of game time at least: 0 (the tests) runs frames as
+		/// fast as they go; the example runs ten times faster than real time, so that work the
+		/// scripts leave to background threads comes back within a few seconds of game time.
+		/// </summary>
+		public static double Pace;
+
 		public static void Run(float seconds)
 		{
 			int n = (int)Math.Round(seconds / Step);
-			for (int i = 0; i < n; i++) Frame();
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 1; i <= n; i++)
+			{
+				Frame();
+				int ahead = (int)(i * Step * Pace * 1000 - clock.ElapsedMilliseconds);
+				if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+			}
 		}
 
 		// ---- input ----
