@@ -45,7 +45,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		/// <summary>Each renderer owns its material, so changing one block's colour leaves the others.</summary>
 		public Material material { get; set; }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -141,7 +140,6 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
-		public float depth;
 
 		/// <summary>The first active, enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -245,7 +243,6 @@ namespace UnityEngine
 		/// <summary>Kept as 32-bit colour, as Unity does: each channel is held within 0..1.</summary>
 		public Color color { get { return tint; } set { tint = new Color(Mathf.Clamp01(value.r), Mathf.Clamp01(value.g), Mathf.Clamp01(value.b), Mathf.Clamp01(value.a)); } }
 		public int fontSize;
-		public float characterSize = 1;
 		public TextAnchor anchor = TextAnchor.UpperLeft;
 	}
 

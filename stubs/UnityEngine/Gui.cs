@@ -65,7 +65,6 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return Control("button", position, text, true); }
 		public static bool Button(Rect position, Texture image) { return Control("button", position, Name(image), true); }
 		public static bool Toggle(Rect position, bool value, Texture image) { return Control("toggle", position, Name(image), true) ? !value : value; }
-		public static bool Toggle(Rect position, bool value, string text) { return Control("toggle", position, text, true) ? !value : value; }
 		public static void Label(Rect position, string text) { Control("label", position, text, false); }
 		public static void Box(Rect position, string text) { Control("box", position, text, false); }
 		public static void DrawTexture(Rect position, Texture image) { Control("texture", position, Name(image), false); }

@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Host.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Instantiate(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Instantiate(original, null, null); }
 
 		/// <summary>Takes effect at the end of the frame, as in Unity.</summary>
 		public static void Destroy(Object obj) { if (obj) Host.destroyQueue.Add(obj); }
@@ -44,8 +43,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)]
 	public class ExecuteInEditMode : Attribute { }
 
@@ -57,7 +54,6 @@ namespace UnityEngine
 		bool self = true;
 		string objectTag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -174,13 +170,11 @@ namespace UnityEngine
 				if (awoken && go.activeInHierarchy && !destroyed) Host.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return on && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -292,7 +286,6 @@ namespace UnityEngine
 			if (was != go.activeInHierarchy) Host.ActivationChanged(go, !was);
 		}
 
-		public Transform root { get { return p == null ? this : p.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform FindChild(string name)
@@ -303,7 +296,6 @@ namespace UnityEngine
 		public Transform Find(string name) { return FindChild(name); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-		public Vector3 TransformPoint(Vector3 v) { return LocalToWorld.Point(v); }
 		public Vector3 InverseTransformPoint(Vector3 v) { return LocalToWorld.Inverse().Point(v); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -312,6 +304,5 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 	}
 }

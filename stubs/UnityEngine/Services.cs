@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return Host.Step; } }
 		public static float fixedDeltaTime { get { return Host.Step; } }
 		public static float time { get { return (float)Host.time; } }
-		public static int frameCount { get { return Host.frame; } }
 	}
 
 	public static class Screen
@@ -51,7 +50,6 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
 		public static int touchCount { get { return touchList.Length; } }
-		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
@@ -128,8 +126,6 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
 		public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
@@ -161,14 +157,12 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Host.Print("log: " + message); }
 		public static void LogError(object message) { Host.Print("log: error: " + message); }
-		public static void LogWarning(object message) { Host.Print("log: warning: " + message); }
 	}
 
 	public class WWWForm
 	{
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
 	}
 
 	/// <summary>A real HTTP GET, or a POST of the form's fields. Coroutines that yield it wait until it is done.</summary>
