@@ -1,6 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Net.Http;
+using System.Collections.Specialized;
+using System.Net;
+using System.Text;
 using System.Threading;
 
 /// <summary>
@@ -48,25 +49,18 @@ public class ThreadedJob
 		return null;
 	}
 
-	// A new client per job picks up HttpClient.DefaultProxy as the host set it.
-	protected static HttpClient Client()
-	{
-		return new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-	}
-
 	/// <summary>
 	/// Posts name, value pairs as a form to data[0] and gives the server's reply text, or the
-	/// error's message when there is none.
+	/// error's message when there is none. The client goes through WebRequest.DefaultWebProxy.
 	/// </summary>
 	protected string Post(params string[] fields)
 	{
-		Dictionary<string, string> form = new Dictionary<string, string>();
+		NameValueCollection form = new NameValueCollection();
 		for (int i = 0; i < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
 		try
 		{
-			using (HttpClient client = Client())
-				return client.PostAsync(data[0], new FormUrlEncodedContent(form)).GetAwaiter().GetResult()
-					.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+			using (WebClient client = new WebClient())
+				return Encoding.UTF8.GetString(client.UploadValues(data[0], form));
 		}
 		catch (Exception e)
 		{
@@ -84,9 +78,13 @@ public class AsyncConnection : ThreadedJob
 	{
 		try
 		{
-			using (HttpClient client = Client())
-				client.GetAsync(data[0]).GetAwaiter().GetResult().Dispose();
+			using (WebClient client = new WebClient())
+				client.OpenRead(data[0]).Dispose();
 			return "active";
+		}
+		catch (WebException e)
+		{
+			return e.Response != null ? "active" : "inactive";
 		}
 		catch (Exception)
 		{

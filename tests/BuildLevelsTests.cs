@@ -1,5 +1,5 @@
 // The level editor (BuildLevels) as a user drives it: tools and taps on the build area, the slot
-// grid, test play and its ways out, the camera, and the scripts beside them.
+// grid, test play and its Stop, the camera, and the scripts beside them.
 using System;
 using System.IO;
 using System.Linq;
@@ -128,20 +128,6 @@ public class BuildLevelsTests
 		Assert.False(Active("PlayCam"));
 		Play.Do("wait 2");
 		Assert.Equal("", Message);
-	}
-
-	[Fact]
-	public void ResetSkipAndEscapeDuringTheTest()
-	{
-		Level();
-		Play.Do("tap Play", "wait 2.5", "key D", "wait 1", "tap Reset", "wait 1");
-		Assert.Equal(new Vector3(0, 2, 0), Play.Find("Kvader").position);
-		Play.Do("tap Skip", "wait 0.1");
-		Assert.True(Active("EditCam"));
-		Assert.False(Active("PlayCam") || Active("Build"));
-		Play.Do("tap Play", "wait 0.5", "key Escape", "wait 0.1");
-		Assert.True(Active("EditCam"));
-		Assert.False(Active("PlayCam"));
 	}
 
 	[Fact]

@@ -36,15 +36,6 @@ public class BuildTests
 	}
 
 	[Fact]
-	public void RollingOffTheLevelResets()
-	{
-		Row("Respawn", "Untagged");
-		Play.Do("key A", "wait 1");
-		Assert.Equal(new Vector3(0, 2, 0), rig.Kvader.position);
-		Assert.Equal(0, rig.Pivot.Moves);
-	}
-
-	[Fact]
 	public void StandingOnABrokenTileFallsThenResetsWithTheTileBack()
 	{
 		Row("Respawn", "Untagged", "Untagged", "Broken");

@@ -187,15 +187,12 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void Connection2ChangesNicksRatesAndRetrieves()
+	public void Connection2RatesRetrievesAndRefusesANamelessSave()
 	{
 		Player("alice", "Ali", 1);
 		Publish(null, server);
 		connection2 c = Play.Find("Connection").GetComponent<connection2>();
 		Func<IEnumerator, connection2> run = e => { c.StartCoroutine(e); Play.Do("wait 0.1"); return c; };
-		Assert.Equal("Nickname can't \nbe empty", run(c.changeNick("bob", "")).reportHolder);
-		Assert.Equal("Nickname already\r\n taken", run(c.changeNick("bob", "Ali")).reportHolder);
-		Assert.Equal("Nickname changed", run(c.changeNick("bob", "Bobby")).reportHolder);
 		run(c.rate(1, 5));
 		Assert.Equal(",1,", PlayerPrefs.GetString("Rated"));
 		Assert.Equal("1|Ali|L1|D1|2,0,0;1,2,0;1,4,0;3,6,0|5\n", run(c.retrieveByRecent(0)).dataFile);

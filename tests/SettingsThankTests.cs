@@ -139,7 +139,7 @@ public class SettingsThankTests
 		Play.Start("Thank");
 		Play.Do("wait 0.1");
 		GUITexture dim = Host.Find("BlackOut").GetComponent<GUITexture>();
-		Assert.Equal(0.5f, dim.color.a);
+		Assert.Equal(0.7f, dim.color.a);
 		Assert.Equal(new Rect(0, 0, Screen.width + 5, Screen.height), dim.pixelInset);
 	}
 

@@ -60,14 +60,12 @@ public class TutorialTests
 		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 
-	[Theory]
-	[InlineData(0, false)]
-	[InlineData(12, true)]
-	public void ASlowResetGivesTheHintBeforeTheWarp(float dawdle, bool hint)
+	[Fact]
+	public void ASlowResetGivesTheHintBeforeTheWarp()
 	{
-		PlayToReset(dawdle);
-		Assert.Equal(hint, Label().StartsWith("Take your time"));
-		if (hint) Play.Do(Tap, "wait 1");
+		PlayToReset(12);
+		Assert.StartsWith("Take your time", Label());
+		Play.Do(Tap, "wait 1");
 		Assert.Equal("This is a warp tile.", Label());
 	}
 

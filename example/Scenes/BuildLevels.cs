@@ -2,8 +2,8 @@
 // plane and holds BuildEditorGui (its panels and taps) and CameraManip. "Build" holds the placed
 // blocks and BuildX. The play rig's camera holds the test play's PivotRearrange, StopScript,
 // LevelBuildGui (its windows sit there: over the editor they would cover the tool grid and the
-// bottom buttons) and ExitLevel2. TestView is what only the test shows (BuildX's TLights): the
-// exit bar and the rig's score screen.
+// bottom buttons); the test ends with StopScript's Stop. TestView is what only the test shows
+// (BuildX's TLights): the rig's score screen.
 using UnityEngine;
 
 public static partial class Scenes
@@ -77,14 +77,5 @@ public static partial class Scenes
 		window.CamViewTex = Texs("ViewTop", "ViewSide");
 		window.TextureArray = Texs("Block0", "Block1", "Block2", "Block3", "Block4", "Block5");
 		window.toolbarTextures = Texs("Grid1", "Grid2");
-		ExitLevel2 exit = play.gameObject.AddComponent<ExitLevel2>();
-		exit.PixelsPerInch = 96;
-		exit.Present = GuiTex("Present", 0.5f, 1, new Rect(), null, test);
-		exit.PresentText = GuiTxt("PresentText", 0.5f, 1, "YOUR LEVEL", test);
-		exit.Skip = GuiTex("Skip", 0.5f, 1, new Rect(), null, test);
-		exit.Reset = GuiTex("Reset", 0.5f, 1, new Rect(), null, test);
-		exit.Cams = new[] { play, edit };
-		exit.BuildTransform = build.transform;
-		exit.PivotController = r.Pivot;
 	}
 }

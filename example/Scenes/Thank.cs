@@ -9,7 +9,7 @@ public static partial class Scenes
 		Fader("Menu").gameObject.AddComponent<AudioSource>();
 		BlackOut b = GuiTex("BlackOut", 0, 0, new Rect(), "Dim").gameObject.AddComponent<BlackOut>();
 		b.GradientTrans = b.transform;
-		b.GradientFloat = 0.5f;
+		b.GradientFloat = 0.7f;
 		Obj("Pause").AddComponent<Gui>().btnTexture = Texs("Quality");
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player's loop: the host that the example and the tests drive. It keeps
 // the scene's objects, loads the scenes that the example registers, runs frames (Awake, OnEnable,
 // Main, Start, FixedUpdate, Update, coroutines, LateUpdate, OnGUI), feeds input, and reads the
-// typed commands that DESIGN.md lists.
+// typed commands that README lists.
 using System;
 using System.Collections;
 using System.Collections.Generic;
