@@ -29,8 +29,8 @@ public BuildX levelLoader;
 
 public string WebSiteLink;
 
-private int SelectionSize = Screen.width/20;
-private int SelectionSizeNick = Screen.width/25;
+private int SelectionSize;
+private int SelectionSizeNick;
 
 public Texture[] StarSys;
 public Texture[] StarMesh;
@@ -43,16 +43,16 @@ public Texture HomePic;
 public Texture HomePic2;
 
 
-private int thirdScreen = (Screen.width)/3;
-private int sixthScreen = (Screen.width)/6;
-private int twelfthScreen = (Screen.width)/12;
+private int thirdScreen;
+private int sixthScreen;
+private int twelfthScreen;
 
-private Rect refRect = new Rect((Screen.width) /4, (Screen.height)/16, (Screen.width)/2, (Screen.height)/16);
+private Rect refRect;
 
-private Rect rekt = new Rect(0, (0), (Screen.width), (Screen.height*0.8f));
-private Rect r = new Rect((Screen.width)/12, (Screen.width)/12, (Screen.width*5)/6, (Screen.width)/9);
-private Rect lnameRect = new Rect((Screen.width) /8, (Screen.width)/8, (Screen.width*0.75f), (Screen.width)/9);
-private Rect ldescRect = new Rect((Screen.width) /10, (Screen.width)/4, (Screen.width*4/5), (Screen.height/2)-(Screen.height/16));
+private Rect rekt;
+private Rect r;
+private Rect lnameRect;
+private Rect ldescRect;
 
 private int levelSelect;
 private bool checkbool;
@@ -72,12 +72,12 @@ private int referenced;
 private string[] levelNamesStringArray = new string[] {"Recent", "User"};
 
 	//Control buttons
-private Rect[] ButtonRects = new Rect[] {new Rect(Screen.width/24, Screen.height*0.75f, Screen.width*9/24, Screen.height/16), new Rect(Screen.width/2-Screen.height/24, Screen.height*0.75f, Screen.height/12, Screen.height/12), new Rect(Screen.width-Screen.width*10/24, Screen.height*0.75f, Screen.width*9/24, Screen.height/16)};
+private Rect[] ButtonRects;
 
-private Rect StarsRect = new Rect(Screen.width/24, Screen.height*0.75f-Screen.height/12, Screen.height*5/14, Screen.height/14);
-private Rect RateLabel = new Rect(Screen.height*5/14, Screen.height*0.75f-Screen.height/12, Screen.width-Screen.height*5/14, Screen.height/10);
+private Rect StarsRect;
+private Rect RateLabel;
 
-private Rect BackRect = new Rect(Screen.width-Screen.height/14, 0, Screen.height/14, Screen.height/14);
+private Rect BackRect;
 
 private string[] rateStr = new string[3];
 public string[,] ratings;
@@ -90,8 +90,24 @@ public GUIText lNameGuiText;
 public PivotRearrange pivotRearranger;
 public AnimTrans2 screenFader;
 
-public Extras_levelfetch()
+// Screen is read here: Unity runs field initialisers and constructors off the main thread while a
+// scene loads, where it may not be read.
+public void Awake ()
 {
+	SelectionSize = Screen.width/20;
+	SelectionSizeNick = Screen.width/25;
+	thirdScreen = (Screen.width)/3;
+	sixthScreen = (Screen.width)/6;
+	twelfthScreen = (Screen.width)/12;
+	refRect = new Rect((Screen.width) /4, (Screen.height)/16, (Screen.width)/2, (Screen.height)/16);
+	rekt = new Rect(0, (0), (Screen.width), (Screen.height*0.8f));
+	r = new Rect((Screen.width)/12, (Screen.width)/12, (Screen.width*5)/6, (Screen.width)/9);
+	lnameRect = new Rect((Screen.width) /8, (Screen.width)/8, (Screen.width*0.75f), (Screen.width)/9);
+	ldescRect = new Rect((Screen.width) /10, (Screen.width)/4, (Screen.width*4/5), (Screen.height/2)-(Screen.height/16));
+	ButtonRects = new Rect[] {new Rect(Screen.width/24, Screen.height*0.75f, Screen.width*9/24, Screen.height/16), new Rect(Screen.width/2-Screen.height/24, Screen.height*0.75f, Screen.height/12, Screen.height/12), new Rect(Screen.width-Screen.width*10/24, Screen.height*0.75f, Screen.width*9/24, Screen.height/16)};
+	StarsRect = new Rect(Screen.width/24, Screen.height*0.75f-Screen.height/12, Screen.height*5/14, Screen.height/14);
+	RateLabel = new Rect(Screen.height*5/14, Screen.height*0.75f-Screen.height/12, Screen.width-Screen.height*5/14, Screen.height/10);
+	BackRect = new Rect(Screen.width-Screen.height/14, 0, Screen.height/14, Screen.height/14);
 	chy1 = (int)((refRect.y)*0.2f);
 	chy2 = (int)((refRect.y)*1.2f);
 	cc = chy1;
@@ -116,7 +132,7 @@ public IEnumerator NickEnf()
 	while (retrieveReader.error != null)
 		if(retrieveReader.error.Contains("DNS"))
 		{
-			retrieveReader = new WWW(retrieve_URL);
+			retrieveReader = new WWW(retrieve_URL, form);
 			yield return retrieveReader;
 		}
 		else
@@ -128,6 +144,11 @@ public IEnumerator NickEnf()
 		{
 			PlayerPrefs.SetString("NN", PlayerPrefs.GetString("GCname"));
 			StartCoroutine(dLoad0(0));
+		}
+		else
+		{
+			isBusy = false;
+			arr.enabled = false;
 		}
 	}
 	else
@@ -199,7 +220,7 @@ public IEnumerator dLoad0(int x)
 		for(int i=0; i<dataLines.Length-1; i++)
 		{
 			string[] dataPair = dataLines[i].Split(commaChar);
-			if(dataPair.Length > 1)
+			if(dataPair.Length > 5)
 			{	
 				if(dataPair[0] != null) UserLevelId[x+i] = dataPair[0];
 				
@@ -270,7 +291,7 @@ public IEnumerator dLoad1()
 		for(int i=0; i<dataLines.Length-1; i++)
 		{
 			string[] dataPair = dataLines[i].Split(commaChar);
-			if(dataPair.Length > 1)
+			if(dataPair.Length > 5)
 			{	
 				if(dataPair[0] != null) UserLevelId[i] = dataPair[0];
 				
@@ -523,7 +544,7 @@ public IEnumerator dLoad2()
 		for(int i=0; i<dataLines.Length-1; i++)
 		{
 			string[] dataPair = dataLines[i].Split(commaChar);
-			if(dataPair.Length > 1)
+			if(dataPair.Length > 5)
 			{	
 				if(dataPair[0] != null) UserLevelId[i] = dataPair[0];
 				
@@ -575,7 +596,7 @@ public IEnumerator Start ()
 		if(rateStr[0] != String.Empty)
 		{
 			char dotChar = "."[0];
-			char commChar = "|"[0];
+			char commChar = ","[0];
 			
 			string[] dLines = rateStr[0].Split(commChar);
 			ratings = new string[dLines.Length, 2];

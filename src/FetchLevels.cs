@@ -14,7 +14,7 @@ public class FetchLevels : MonoBehaviour {
 		if (gos.Length > 1) Destroy (gameObject);
 	}
 
-	private int fs = Screen.height / 30;
+	private int fs;
 	public RotatableGuiItem arr;
 	public Transform UpdateNotice;
 	public Font Alger;
@@ -60,7 +60,7 @@ public class FetchLevels : MonoBehaviour {
 					string[] dataPair = dataLines[i].Split(commaChar);
 					
 					int levelNumber;
-					if (dataPair.Length > 1 && Int32.TryParse(dataPair[0], NumberStyles.None, CultureInfo.InvariantCulture, out levelNumber)) {
+					if (dataPair.Length > 3 && Int32.TryParse(dataPair[0], NumberStyles.None, CultureInfo.InvariantCulture, out levelNumber)) {
 
 						last  = i;
 
@@ -102,6 +102,7 @@ public class FetchLevels : MonoBehaviour {
 	}
 
 	void Main () {
+		fs = Screen.height / 30;
 		arr.relativePosition.y += 2 * fs;
 		arr.enabled = false;
 	}

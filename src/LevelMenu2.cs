@@ -107,7 +107,7 @@ public class LevelMenu2 : MonoBehaviour
 			if (!TempRect.Contains(Input.GetTouch(0).position))
 			{
 				TouchState = 2;
-				if (hitch.transform.tag == "BuildPlane")
+				if (hitch.transform != null && hitch.transform.tag == "BuildPlane")
 				{
 					hitch.transform.localScale = new Vector3(1f, 1f, 1f);
 					TempRect = new Rect(0f, 0f, 0f, 0f);
@@ -212,9 +212,9 @@ public class LevelMenu2 : MonoBehaviour
 		LevelState = PlayerPrefs.GetInt("LevelState");
 		int i = default(int);
 		i = 0;
-		// Names Level-0 to Level-49 are built in order; a match at i gives index i - 1, so
+		// Names Level-0 to Level-120 are built in order; a match at i gives index i - 1, so
 		// "Level-1" maps to 0. A name outside this range leaves the index 0.
-		while (i < 50)
+		while (i < 121)
 		{
 			array.Push("Level-" + i);
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(array[i], request))

@@ -85,7 +85,7 @@ public class LevelMenuClick : MonoBehaviour
 			if (!TempRect.Contains(Input.mousePosition))
 			{
 				TouchState = 2;
-				if (hitch.transform.tag == "BuildPlane")
+				if (hitch.transform != null && hitch.transform.tag == "BuildPlane")
 				{
 					hitch.transform.localScale = new Vector3(1f, 1f, 1f);
 					TempRect = new Rect(0f, 0f, 0f, 0f);

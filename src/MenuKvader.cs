@@ -156,7 +156,10 @@ public class MenuKvader : MonoBehaviour
 			CurrentObject.RotateAround(RotatePoint ,RotateAxis, 90);
 		RayCheck();
 		CurrentObject.gameObject.SetActive(true);
-		Destroy(copy.gameObject);
+		// A rail ride that RayCheck started keeps its copy; a turn it started is dropped, so the
+		// block does not keep turning on the tile.
+		if(!railbool)
+			Destroy(copy.gameObject);
 		rotatebool=false;
 		}
 	}

@@ -327,6 +327,9 @@ public partial class PivotRearrange : MonoBehaviour
             CurrentObject = SpareT;
         }
         deadbool = false;
+        // Rail signs found before the block died must not start a ride from the start tile.
+        railorient[0] = 0;
+        railorient[1] = 0;
         OrientationInt = 4;
         GameObject[] removeThis = GameObject.FindGameObjectsWithTag("ResetRemove");
         // Undoes each Warp fill: the tile (the FillCube's last child, after the cube's own) moves

@@ -161,7 +161,7 @@ retrieveReader = new WWW(nickURL,form);
 	public virtual IEnumerator  retrieveByUser ( string usernamez  ) {
 		if(CheckForInternetConnection())
 		{
-			string retrieve_URL = retrieveuserURL+"?username="+usernamez;
+			string retrieve_URL = retrieveuserURL+"?username="+WWW.EscapeURL(usernamez);
 			 WWW
 	 retrieveReader = new WWW (retrieve_URL);
 	     

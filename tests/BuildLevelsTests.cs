@@ -35,14 +35,29 @@ public class BuildLevelsTests
 		Assert.Equal(0, Build.childCount);
 		Play.Do("wait 3", "tap Load", "wait 1", "tap SlotSaved", "wait 3.1");
 		Transform rail = Build.GetChild(3);
-		Assert.Equal(new[] { "Respawn", "Untagged", "Untagged", "Rail", "Finish" }, Build.Cast<Transform>().Select(t => t.tag));
+		string[] tags = { "Respawn", "Untagged", "Untagged", "Rail", "Finish" };
+		Assert.Equal(tags, Build.Cast<Transform>().Select(t => t.tag));
 		Assert.Equal(new Vector3(6, 0, 0), rail.position);
-		Play.Do("tap Play", "wait 2.5", "key D", "wait 1", "key D", "wait 3");
+		Play.Do("tap Play", "wait 2.5");
+		Assert.Equal("", Message);
+		Play.Do("key D", "wait 1", "key D", "wait 3");
 		Assert.Equal(new Vector3(6, 2, 2), Play.Find("Kvader").position);
 		Assert.Equal(2, PlayerPrefs.GetInt("LevelState"));
 		Play.Do("tap Stop", "wait 0.1");
 		Assert.True(Active("EditCam") && Active("Build"));
 		Assert.False(Active("PlayCam") || Active("Kvader") || Active("TestView"));
+		// The test play's copy of the layout is not the start block that loading copies.
+		Play.Do("tap Load", "wait 1", "tap SlotSaved", "wait 3.1");
+		Assert.Equal(tags, Build.Cast<Transform>().Select(t => t.tag));
+	}
+
+	[Fact]
+	public void ABlockThatDiesHalfOnARailStartsOverWithoutARide()
+	{
+		Play.Start("BuildLevels");
+		Play.Do("wait 1", "tap Start", Cell(0, 0), "tap Rail", Cell(1, 0), "tap Finish", Cell(0, 1), "tap Play", "wait 2.5", "key D", "wait 3");
+		Assert.Equal(new Vector3(0, 2, 0), Play.Find("Kvader").position);
+		Assert.False(PlayerPrefs.HasKey("LevelState"));
 	}
 
 	[Fact]
