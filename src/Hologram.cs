@@ -1,8 +1,5 @@
 using System;
-using System.Runtime.CompilerServices;
-using System.Runtime;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 
 [Serializable]
@@ -14,9 +11,8 @@ public class Hologram : MonoBehaviour
 	{
 		// Scrolls the texture one unit per second; the shared material changes for every object
 		// using it.
-		float num = HoloMat.mainTextureOffset.x + Time.deltaTime;
-		Vector2 mainTextureOffset = HoloMat.mainTextureOffset;
-		float num2 = (mainTextureOffset.x = num);
-		Vector2 vector = (HoloMat.mainTextureOffset = mainTextureOffset);
+		Vector2 offset = HoloMat.mainTextureOffset;
+		offset.x += Time.deltaTime;
+		HoloMat.mainTextureOffset = offset;
 	}
 }

@@ -54,8 +54,7 @@ public class LevelMenu : MonoBehaviour
 		} else
 		{
 			PlayerPrefs.SetInt("Levels2MP",0);
-			int pos2 = 0;
-			LevelSelection.position = new Vector3(pos2, LevelSelection.position.y, LevelSelection.position.z);
+			LevelSelection.position = new Vector3(0, LevelSelection.position.y, LevelSelection.position.z);
 		}
 		
 		// 12.8 world units span the screen height, so on 640 px one pixel moves the strip 0.02
@@ -209,8 +208,6 @@ public class LevelMenu : MonoBehaviour
 		
 		
 		int TempI = 0;
-		int LevelState = 0;
-		LevelState = PlayerPrefs.GetInt("LevelState");
 		
 		// "Level-N" maps to index N-1 for N up to 120; any other name gives index 0.
 		for(int i = 1;i<121;++i)

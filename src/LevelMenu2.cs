@@ -1,8 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Runtime.CompilerServices;
-using System.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using Boo.Lang.Runtime;
@@ -51,8 +48,8 @@ public class LevelMenu2 : MonoBehaviour
 
 	public virtual IEnumerator Start()
 	{
-		CullMask = ((Component)cam).camera.cullingMask;
-		ClearF = ((Component)cam).camera.clearFlags;
+		CullMask = cam.camera.cullingMask;
+		ClearF = cam.camera.clearFlags;
 		// Restores the carousel to the last saved X so returning to this screen keeps its place;
 		// on first run the key is created as 0.
 		if (PlayerPrefs.HasKey("Levels2MP"))
@@ -66,7 +63,7 @@ public class LevelMenu2 : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("Levels2MP", 0);
 		}
-		RaycastHit raycastHit = default(RaycastHit);
+		RaycastHit raycastHit;
 		// Casts rays at the left and right screen edges to measure how many world units the screen
 		// spans; both rays must hit a collider or UPPV3 keeps its old values.
 		Ray ray = Camera.main.ScreenPointToRay(new Vector3(1f, 0f, 0f));
@@ -75,14 +72,14 @@ public class LevelMenu2 : MonoBehaviour
 			Debug.Log(raycastHit.point.x);
 			UPPV3.x = raycastHit.point.x;
 		}
-		ray = Camera.main.ScreenPointToRay(new Vector3((float)Screen.width, 0f, 0f));
+		ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width, 0f, 0f));
 		if (Physics.Raycast(ray, out raycastHit))
 		{
 			UPPV3.y = raycastHit.point.x - UPPV3.x;
 		}
 		// World units per pixel, doubled so a drag moves the carousel twice as far as the finger;
 		// for example a 20-unit span on a 1000 px screen gives 0.04.
-		UPPV3.z = UPPV3.y / (float)Screen.width * 2f;
+		UPPV3.z = UPPV3.y / Screen.width * 2f;
 		LevelSelectionPosition = (int)LevelSelection.position.x;
 		Ray rayst = Camera.main.ScreenPointToRay(new Vector3(0f, 0f, 0f));
 		Physics.Raycast(rayst, out hitch);
@@ -91,7 +88,6 @@ public class LevelMenu2 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		object obj = true;
 		// A press starts a 20 px tap box around the finger and stops any snap animation in
 		// progress.
 		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
@@ -124,9 +120,8 @@ public class LevelMenu2 : MonoBehaviour
 			{
 				// Carousel X follows the finger by its pixel delta times the units-per-pixel
 				// factor.
-				float num = LevelSelection.position.x + Input.GetTouch(0).deltaPosition.x * UPPV3.z;
 				Vector3 dragPosition = LevelSelection.position;
-				dragPosition.x = num;
+				dragPosition.x += Input.GetTouch(0).deltaPosition.x * UPPV3.z;
 				LevelSelection.position = dragPosition;
 			}
 		}
@@ -135,27 +130,27 @@ public class LevelMenu2 : MonoBehaviour
 			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended)
 			{
 				LerpBool = true;
-				RaycastHit b = default(RaycastHit);
+				RaycastHit hit;
 				Ray ray2 = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 				switch (TouchState)
 				{
 				// A tap: any hit object other than the three named controls is treated as a level
 				// whose child has the same name under Levels.
 				case 1:
-					if (Physics.Raycast(ray2, out b))
+					if (Physics.Raycast(ray2, out hit))
 					{
-						if (b.transform.name != "SelectionBar" && b.transform.name != "CloseButton" && b.transform.name != "CalcPlane")
+						if (hit.transform.name != "SelectionBar" && hit.transform.name != "CloseButton" && hit.transform.name != "CalcPlane")
 						{
-							((Component)Levels.FindChild(b.transform.name)).gameObject.SetActive(true);
-							StartCoroutine(LoadLevel(b.transform.name));
+							Levels.FindChild(hit.transform.name).gameObject.SetActive(true);
+							StartCoroutine(LoadLevel(hit.transform.name));
 						}
-						if (b.transform.name == "SelectionBar")
+						if (hit.transform.name == "SelectionBar")
 						{
 							// Scroll position is saved before leaving so Start can restore it.
 							PlayerPrefs.SetInt("Levels2MP", SelectionPos);
 							GUIF.Fade(2, "Extras");
 						}
-						if (b.transform.name == "CloseButton")
+						if (hit.transform.name == "CloseButton")
 						{
 							PlayerPrefs.SetInt("Levels2MP", SelectionPos);
 							GUIF.Fade(2, "Menu");
@@ -168,28 +163,27 @@ public class LevelMenu2 : MonoBehaviour
 					// swipe direction, but only while X lies strictly between -15 and 0.
 					if (Mathf.Abs(Input.GetTouch(0).deltaPosition.x) > 10f && !(LevelSelection.position.x >= 0f) && !(LevelSelection.position.x <= -15f))
 					{
-						SelectionPos = System.Convert.ToInt32((float)SelectionPos + Mathf.Sign(Input.GetTouch(0).deltaPosition.x) * 5f);
+						SelectionPos = System.Convert.ToInt32(SelectionPos + Mathf.Sign(Input.GetTouch(0).deltaPosition.x) * 5f);
 					}
 					// A slow release that is more than half a unit off the slot steps toward the
 					// side the carousel was dragged to.
-					if (!(Mathf.Abs(Input.GetTouch(0).deltaPosition.x) > 10f) && Mathf.Abs(LevelSelection.position.x - (float)SelectionPos) > 0.5f && !(LevelSelection.position.x >= 0f) && !(LevelSelection.position.x <= -15f))
+					if (!(Mathf.Abs(Input.GetTouch(0).deltaPosition.x) > 10f) && Mathf.Abs(LevelSelection.position.x - SelectionPos) > 0.5f && !(LevelSelection.position.x >= 0f) && !(LevelSelection.position.x <= -15f))
 					{
-						SelectionPos = System.Convert.ToInt32((float)SelectionPos + Mathf.Sign(LevelSelection.position.x - (float)SelectionPos) * 5f);
+						SelectionPos = System.Convert.ToInt32(SelectionPos + Mathf.Sign(LevelSelection.position.x - SelectionPos) * 5f);
 					}
 					TouchState = 0;
 					break;
 				}
 			}
 		}
-		if (LerpBool == (bool)obj)
+		if (LerpBool)
 		{
 			// Eases 10% of the remaining distance each frame toward the slot; the flag clears once
 			// the two are approximately equal.
-			float num2 = Mathf.Lerp(LevelSelection.position.x, (float)SelectionPos, 0.1f);
-			Vector3 position = LevelSelection.position;
-			float num3 = (position.x = num2);
-			Vector3 vector = (LevelSelection.position = position);
-			if (Mathf.Approximately(LevelSelection.position.x, (float)SelectionPos))
+			Vector3 lerpPosition = LevelSelection.position;
+			lerpPosition.x = Mathf.Lerp(LevelSelection.position.x, SelectionPos, 0.1f);
+			LevelSelection.position = lerpPosition;
+			if (Mathf.Approximately(LevelSelection.position.x, SelectionPos))
 			{
 				LerpBool = false;
 			}
@@ -202,31 +196,27 @@ public class LevelMenu2 : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator LoadLevel(string request)
 	{
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array names = new UnityScript.Lang.Array();
 		PlayerPrefs.SetInt("Levels2MP", SelectionPos);
 		GUIF.Fade(2, string.Empty);
 		GUIF.returnstring = "Levels2";
-		int TempI = default(int);
-		string TempS = default(string);
-		int LevelState = default(int);
-		LevelState = PlayerPrefs.GetInt("LevelState");
-		int i = default(int);
-		i = 0;
+		int TempI = 0;
+		int i = 0;
 		// Names Level-0 to Level-120 are built in order; a match at i gives index i - 1, so
 		// "Level-1" maps to 0. A name outside this range leaves the index 0.
 		while (i < 121)
 		{
-			array.Push("Level-" + i);
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(array[i], request))
+			names.Push("Level-" + i);
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(names[i], request))
 			{
 				TempI = i - 1;
 			}
 			i++;
 		}
 		yield return new WaitForSeconds(0.8f);
-		((Component)LevelSelection).gameObject.SetActive(false);
-		((Component)PlayCam).gameObject.SetActive(true);
+		LevelSelection.gameObject.SetActive(false);
+		PlayCam.gameObject.SetActive(true);
 		PR.SetState(TempI);
-		((Component)this).gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

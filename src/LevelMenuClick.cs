@@ -1,11 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Runtime.CompilerServices;
-using System.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 
 /// <summary>
@@ -49,20 +44,20 @@ public class LevelMenuClick : MonoBehaviour
 
 	public virtual void Start()
 	{
-		RaycastHit raycastHit = default(RaycastHit);
+		RaycastHit raycastHit;
 		Ray ray = Camera.main.ScreenPointToRay(new Vector3(1f, 0f, 0f));
 		if (Physics.Raycast(ray, out raycastHit))
 		{
 			Debug.Log(raycastHit.point.x);
 			UPPV3.x = raycastHit.point.x;
 		}
-		ray = Camera.main.ScreenPointToRay(new Vector3((float)Screen.width, 0f, 0f));
+		ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width, 0f, 0f));
 		if (Physics.Raycast(ray, out raycastHit))
 		{
 			UPPV3.y = raycastHit.point.x - UPPV3.x;
 		}
 		// One world unit per pixel ratio without the doubling used by the touch version.
-		UPPV3.z = UPPV3.y / (float)Screen.width;
+		UPPV3.z = UPPV3.y / Screen.width;
 		LevelSelectionPosition = (int)LevelSelection.position.x;
 		Ray rayst = Camera.main.ScreenPointToRay(new Vector3(0f, 0f, 0f));
 		// Seeds hitch from the bottom-left corner so the tag check during the first drag has a hit
@@ -72,7 +67,6 @@ public class LevelMenuClick : MonoBehaviour
 
 	public virtual void Update()
 	{
-		object obj = true;
 		if (Input.GetMouseButtonDown(0))
 		{
 			LerpBool = false;
@@ -102,10 +96,9 @@ public class LevelMenuClick : MonoBehaviour
 			{
 				// tempPos holds last frame's mouse position, so this adds only this frame's
 				// movement.
-				float num = LevelSelection.position.x + (Input.mousePosition.x - tempPos.x) * UPPV3.z;
-				Vector3 position = LevelSelection.position;
-				float num2 = (position.x = num);
-				Vector3 vector = (LevelSelection.position = position);
+				Vector3 dragPosition = LevelSelection.position;
+				dragPosition.x += (Input.mousePosition.x - tempPos.x) * UPPV3.z;
+				LevelSelection.position = dragPosition;
 			}
 		}
 		else
@@ -113,26 +106,26 @@ public class LevelMenuClick : MonoBehaviour
 			if (Input.GetMouseButtonUp(0))
 			{
 				LerpBool = true;
-				RaycastHit b = default(RaycastHit);
+				RaycastHit hit;
 				Ray ray2 = Camera.main.ScreenPointToRay(Input.mousePosition);
 				switch (TouchState)
 				{
 				case 1:
-					if (Physics.Raycast(ray2, out b))
+					if (Physics.Raycast(ray2, out hit))
 					{
 						// Any other hit is treated as a level; its name is kept in testS for
 						// LoadLevel to read.
-						if (b.transform.name != "SelectionBar" && b.transform.name != "CloseButton")
+						if (hit.transform.name != "SelectionBar" && hit.transform.name != "CloseButton")
 						{
-							((Component)Levels.FindChild(b.transform.name)).gameObject.SetActive(true);
-							testS = b.transform.name;
+							Levels.FindChild(hit.transform.name).gameObject.SetActive(true);
+							testS = hit.transform.name;
 							StartCoroutine(LoadLevel());
 						}
-						if (b.transform.name == "SelectionBar")
+						if (hit.transform.name == "SelectionBar")
 						{
 							GUIF.Fade(2, "Extras");
 						}
-						if (b.transform.name == "CloseButton")
+						if (hit.transform.name == "CloseButton")
 						{
 							GUIF.Fade(2, "Menu");
 						}
@@ -144,14 +137,14 @@ public class LevelMenuClick : MonoBehaviour
 					// 0.
 					if (Mathf.Abs(Input.mousePosition.x - tempPos.x) > 15f && !(LevelSelection.position.x >= 0f) && !(LevelSelection.position.x <= -10f))
 					{
-						SelectionPos = System.Convert.ToInt32((float)SelectionPos + Mathf.Sign(Input.mousePosition.x - tempPos.x) * 5f);
+						SelectionPos = System.Convert.ToInt32(SelectionPos + Mathf.Sign(Input.mousePosition.x - tempPos.x) * 5f);
 					}
 					TouchState = 0;
 					// A slow release more than 1.3 units off the slot steps toward the side
 					// dragged to.
-					if (!(Mathf.Abs(Input.mousePosition.x - tempPos.x) > 15f) && Mathf.Abs(LevelSelection.position.x - (float)SelectionPos) > 1.3f && !(LevelSelection.position.x >= 0f) && !(LevelSelection.position.x <= -10f))
+					if (!(Mathf.Abs(Input.mousePosition.x - tempPos.x) > 15f) && Mathf.Abs(LevelSelection.position.x - SelectionPos) > 1.3f && !(LevelSelection.position.x >= 0f) && !(LevelSelection.position.x <= -10f))
 					{
-						SelectionPos = System.Convert.ToInt32((float)SelectionPos + Mathf.Sign(LevelSelection.position.x - (float)SelectionPos) * 5f);
+						SelectionPos = System.Convert.ToInt32(SelectionPos + Mathf.Sign(LevelSelection.position.x - SelectionPos) * 5f);
 					}
 					break;
 				}
@@ -159,12 +152,11 @@ public class LevelMenuClick : MonoBehaviour
 		}
 		// Unlike the touch version the ease never clears LerpBool, so it keeps running until the
 		// next press.
-		if (LerpBool == (bool)obj)
+		if (LerpBool)
 		{
-			float num4 = Mathf.Lerp(LevelSelection.position.x, (float)SelectionPos, 0.1f);
-			Vector3 position2 = LevelSelection.position;
-			float num5 = (position2.x = num4);
-			Vector3 vector2 = (LevelSelection.position = position2);
+			Vector3 lerpPosition = LevelSelection.position;
+			lerpPosition.x = Mathf.Lerp(LevelSelection.position.x, SelectionPos, 0.1f);
+			LevelSelection.position = lerpPosition;
 		}
 		// Updated last so the next frame's drag delta is measured from here.
 		tempPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
@@ -173,13 +165,9 @@ public class LevelMenuClick : MonoBehaviour
 	public virtual IEnumerator LoadLevel()
 	{
 		GUIF.Fade(2, string.Empty);
-		int TempI = default(int);
-		string TempS = default(string);
-		int LevelState = default(int);
-		LevelState = PlayerPrefs.GetInt("LevelState");
-		string text = testS;
+		int TempI = 0;
 		// "Level-N" maps to index N - 1; unmatched names keep index 0.
-		switch (text)
+		switch (testS)
 		{
 		case "Level-1":
 			TempI = 0;
@@ -333,9 +321,9 @@ public class LevelMenuClick : MonoBehaviour
 			break;
 		}
 		yield return new WaitForSeconds(0.8f);
-		((Component)PlayCam).gameObject.SetActive(true);
+		PlayCam.gameObject.SetActive(true);
 		PR.SetState(TempI);
-		((Component)LevelSelection).gameObject.SetActive(false);
-		((Component)this).gameObject.SetActive(false);
+		LevelSelection.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

@@ -1,10 +1,6 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
-using System.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 
 /// <summary>
@@ -57,40 +53,40 @@ public class Lock : MonoBehaviour
 		{
 			LevelState = PlayerPrefs.GetInt("MaxLevel");
 		}
-		// Walks all 120 tiles; LevelsTF and loadStars must hold at least 120 entries. Tile num is
-		// unlocked when num + 1 is within LevelState.
-		int num = 119;
-		while (num >= 0)
+		// Walks all 120 tiles; LevelsTF and loadStars must hold at least 120 entries. Tile index is
+		// unlocked when index + 1 is within LevelState.
+		int index = 119;
+		while (index >= 0)
 		{
-			if (num + 1 > LevelState)
+			if (index + 1 > LevelState)
 			{
 				// The lock icon is moved out to LSGO before its tile is destroyed so the icon
 				// remains.
-				LevelsTF[num].FindChild("Locked").parent = LSGO;
-				UnityEngine.Object.Destroy(((Component)LevelsTF[num]).gameObject);
+				LevelsTF[index].FindChild("Locked").parent = LSGO;
+				UnityEngine.Object.Destroy(LevelsTF[index].gameObject);
 			}
 			else
 			{
-				((Component)LevelsTF[num].FindChild("Locked")).gameObject.SetActive(false);
-				Transform transform = LevelsTF[num].FindChild("ScoreSystem");
+				LevelsTF[index].FindChild("Locked").gameObject.SetActive(false);
+				Transform scoreSystem = LevelsTF[index].FindChild("ScoreSystem");
 				// A star count of 1 to 3 fills that many stars; any other value leaves all empty.
-				if (loadStars[num] == 1)
+				if (loadStars[index] == 1)
 				{
-					((Component)transform.FindChild("Star1")).renderer.material = fullstarmat;
+					scoreSystem.FindChild("Star1").renderer.material = fullstarmat;
 				}
-				if (loadStars[num] == 2)
+				if (loadStars[index] == 2)
 				{
-					((Component)transform.FindChild("Star1")).renderer.material = fullstarmat;
-					((Component)transform.FindChild("Star2")).renderer.material = fullstarmat;
+					scoreSystem.FindChild("Star1").renderer.material = fullstarmat;
+					scoreSystem.FindChild("Star2").renderer.material = fullstarmat;
 				}
-				if (loadStars[num] == 3)
+				if (loadStars[index] == 3)
 				{
-					((Component)transform.FindChild("Star1")).renderer.material = fullstarmat;
-					((Component)transform.FindChild("Star2")).renderer.material = fullstarmat;
-					((Component)transform.FindChild("Star3")).renderer.material = fullstarmat;
+					scoreSystem.FindChild("Star1").renderer.material = fullstarmat;
+					scoreSystem.FindChild("Star2").renderer.material = fullstarmat;
+					scoreSystem.FindChild("Star3").renderer.material = fullstarmat;
 				}
 			}
-			num--;
+			index--;
 		}
 	}
 }

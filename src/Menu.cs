@@ -1,8 +1,5 @@
 using System;
-using System.Runtime.CompilerServices;
-using System.Runtime;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 
 [Serializable]
@@ -27,38 +24,29 @@ public class Menu : MonoBehaviour
 		// One tenth of screen height, so the two trigger buttons are 15% of screen height square
 		// on any device.
 		Dpi = Screen.height / 10;
-		((Component)(GUITexture)((Component)Trigger[0]).GetComponent(typeof(GUITexture))).guiTexture.pixelInset = new Rect(0f, 0f, Dpi * 1.5f, Dpi * 1.5f);
-		((Component)(GUITexture)((Component)Trigger[1]).GetComponent(typeof(GUITexture))).guiTexture.pixelInset = new Rect(0f, 0f, Dpi * 1.5f, Dpi * 1.5f);
+		Trigger[0].guiTexture.pixelInset = new Rect(0f, 0f, Dpi * 1.5f, Dpi * 1.5f);
+		Trigger[1].guiTexture.pixelInset = new Rect(0f, 0f, Dpi * 1.5f, Dpi * 1.5f);
 	}
 
 	public virtual void Update()
 	{
-		Transform[] array;
-		int num;
-		Vector3 vector;
-		float num2;
-		Vector3 position;
 		if (Input.GetMouseButton(0))
 		{
-			int j = 0;
-			array = Text;
-			for (int length = array.Length; j < length; j++)
+			for (int j = 0; j < Text.Length; j++)
 			{
 				// While held, every menu entry resets to -7 and only the one under the pointer
 				// slides to -6.25.
-				num = -7;
-				vector = array[j].localPosition;
-				float num3 = (vector.x = num);
-				Vector3 localPosition = (array[j].localPosition = vector);
+				Vector3 entryPosition = Text[j].localPosition;
+				entryPosition.x = -7;
+				Text[j].localPosition = entryPosition;
 			}
-			RaycastHit raycastHit = default(RaycastHit);
+			RaycastHit raycastHit;
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if (Physics.Raycast(ray, out raycastHit) && raycastHit.transform.parent == Text[0].parent)
 			{
-				num2 = -6.25f;
-				position = raycastHit.transform.localPosition;
-				float num4 = (position.x = num2);
-				Vector3 localPosition2 = (raycastHit.transform.localPosition = position);
+				Vector3 hitPosition = raycastHit.transform.localPosition;
+				hitPosition.x = -6.25f;
+				raycastHit.transform.localPosition = hitPosition;
 			}
 		}
 		// On release an entry still out of its -7 rest position is the one chosen; this fires each
@@ -83,7 +71,7 @@ public class Menu : MonoBehaviour
 		}
 		if (Input.GetMouseButtonUp(0))
 		{
-			if (((GUIElement)((Component)(GUITexture)((Component)Trigger[0]).GetComponent(typeof(GUITexture))).guiTexture).HitTest(Input.mousePosition))
+			if (Trigger[0].guiTexture.HitTest(Input.mousePosition))
 			{
 				GUIF.Fade(2, "Settings");
 			}
