@@ -20,7 +20,7 @@ public class AnimTrans :  MonoBehaviour
         GUIFade = transform;
         GUIFadeGT = ((GUITexture) GUIFade.GetComponent(typeof(GUITexture))).guiTexture;
         // Starts one pixel left and one wider than the screen so the overlay covers every column.
-        GUIFadeGT.pixelInset = new Rect((float) -1, (float) 0, (float) (Screen.width + 1), (float) Screen.height);
+        GUIFadeGT.pixelInset = new Rect(-1, 0, Screen.width + 1, Screen.height);
         Anim = 1;
     
         if(PlayerPrefs.HasKey("MusicSpeed") && PlayerPrefs.HasKey("MusicVolume") && ((AudioSource) GUIFade.GetComponent(typeof(AudioSource))) != null)
@@ -31,7 +31,7 @@ public class AnimTrans :  MonoBehaviour
         
         // Without a saved volume, music plays at half volume.
         if(!PlayerPrefs.HasKey("MusicVolume") && ((AudioSource) GUIFade.GetComponent(typeof(AudioSource))) != null)
-            ((AudioSource) GUIFade.GetComponent(typeof(AudioSource))).audio.volume = (float) 0.5;
+            ((AudioSource) GUIFade.GetComponent(typeof(AudioSource))).audio.volume = 0.5f;
         
         if (Application.loadedLevelName == "Tutorial")
             ((AudioSource) GUIFade.GetComponent(typeof(AudioSource))).audio.pitch = 1;
@@ -40,10 +40,10 @@ public class AnimTrans :  MonoBehaviour
         if (Application.loadedLevelName == "Thank")
         { 
             if (((AudioSource) GUIFade.GetComponent(typeof(AudioSource))).audio.pitch > 1.1f)
-                ((AudioSource) GUIFade.GetComponent(typeof(AudioSource))).audio.pitch = (float) 1.09;
+                ((AudioSource) GUIFade.GetComponent(typeof(AudioSource))).audio.pitch = 1.09f;
             
             else if (((AudioSource) GUIFade.GetComponent(typeof(AudioSource))).audio.pitch < 0.9f)
-                    ((AudioSource) GUIFade.GetComponent(typeof(AudioSource))).audio.pitch = (float) 0.9;
+                    ((AudioSource) GUIFade.GetComponent(typeof(AudioSource))).audio.pitch = 0.9f;
         }
         
         if (QualitySettings.antiAliasing > 0)
@@ -65,7 +65,7 @@ public class AnimTrans :  MonoBehaviour
         {
             if (GUIFadeGT.color.a > 0)
             {
-                float alpha = GUIFadeGT.color.a - (float) Time.deltaTime * (float) 0.9;
+                float alpha = GUIFadeGT.color.a - Time.deltaTime * 0.9f;
                 Color color = GUIFadeGT.color;
                 color.a = alpha;
                 GUIFadeGT.color = color;
@@ -77,7 +77,7 @@ public class AnimTrans :  MonoBehaviour
         { 
             if (GUIFadeGT.color.a < 0.6f)
             {
-                float alpha = GUIFadeGT.color.a + (float) Time.deltaTime * (float) 0.9;
+                float alpha = GUIFadeGT.color.a + Time.deltaTime * 0.9f;
                 Color color = GUIFadeGT.color;
                 color.a = alpha;
                 GUIFadeGT.color = color;

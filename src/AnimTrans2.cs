@@ -43,7 +43,7 @@ public class AnimTrans2 : MonoBehaviour {
 		if (GameObject.FindGameObjectWithTag("AchHolder") != null)
 		targetscr = (GameObject.FindGameObjectWithTag("AchHolder").GetComponent("AchCustomReport") as AchCustomReport);
 		
-		GUIFade = (transform as Transform);
+		GUIFade = transform;
 		// One pixel of overhang on each side so no edge column shows through the fade.
 		GUIFadeGT.pixelInset = new Rect(-1,0,Screen.width+2,Screen.height);
 		Anim = 1;
@@ -199,7 +199,7 @@ public class AnimTrans2 : MonoBehaviour {
 		canChange = false;
 		Fade(2,string.Empty);
 		 
-		(PivotRearranger as Behaviour).enabled = true;
+		PivotRearranger.enabled = true;
 		PivotRearranger.canend = true;
 		PivotRearranger.Moves = 0;
 		PivotRearranger.LoadLevel(0);
@@ -254,7 +254,7 @@ public class AnimTrans2 : MonoBehaviour {
 		(Stars[2].GetComponent(typeof(GUITexture)) as GUITexture).guiTexture.texture = EmpTex;
 		
 		Fade(2,string.Empty);
-		(PivotRearranger as Behaviour).enabled = true;
+		PivotRearranger.enabled = true;
 		PivotRearranger.canend = true;
 		PivotRearranger.Moves = 0;
 		PivotRearranger.LoadLevel(1);

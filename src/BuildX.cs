@@ -416,34 +416,22 @@ public class BuildX : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator  Test (   ) {
 		
-				Transform copy = (Transform)(
-						Instantiate( 
+				Transform copy = (Transform)Instantiate( 
 							BuildTransform,
 							new Vector3( 0f, 3f, 0f ),
 							Quaternion.identity
-						)
-					);
+						);
 				// A scale of 2 doubles block spacing as well: a block at local x = 3 ends up at
 				// world x = 6.
 				copy.localScale  = new Vector3( 2f, 2f, 2f );
-				(
-					BuildTransform.gameObject
-				).SetActive( false );
-				(
-					BLights.gameObject
-				).SetActive( false );
-				(
-					TLights.gameObject
-				).SetActive( true );
-				(
-					Kvader.gameObject
-				).SetActive( true );
+				BuildTransform.gameObject.SetActive( false );
+				BLights.gameObject.SetActive( false );
+				TLights.gameObject.SetActive( true );
+				Kvader.gameObject.SetActive( true );
 				// Find returns only active objects, so an inactive "Kvader(Clone)" is never
 				// reactivated here.
 				if ( GameObject.Find( "Kvader(Clone)" ) ) {
-					(
-						GameObject.Find( "Kvader(Clone)" )
-					).SetActive( true );
+					GameObject.Find( "Kvader(Clone)" ).SetActive( true );
 				}
 				((TextMesh)Message.GetComponent( typeof(TextMesh))).text = "TEST PLAY";
 				yield return new WaitForSeconds ( 2f );
@@ -456,9 +444,7 @@ public class BuildX : MonoBehaviour {
 	/// </summary>
 	public virtual void Purge (    ) {
 		
-				(
-					BuildTransform.gameObject
-				).SetActive( true );
+				BuildTransform.gameObject.SetActive( true );
 				foreach ( Transform t in BuildTransform ) {
 					Destroy( t.gameObject );
 				}
@@ -476,19 +462,13 @@ public class BuildX : MonoBehaviour {
 				if ( RScript != null ) {
 					RScript.enabled = true;
 				}
-				foreach ( GameObject i in GameObject.FindGameObjectsWithTag( "Finish" ) ) {
-					GameObject ua = (GameObject)(
-											Instantiate( 
-												Pillar.gameObject 
-											)
-										);
-					(
-						ua
-					).transform.position  = new Vector3( i.transform.position.x, -4.05f, i.transform.position.z );
-					ua.gameObject.SetActive( true );
+				foreach ( GameObject finish in GameObject.FindGameObjectsWithTag( "Finish" ) ) {
+					GameObject pillar = (GameObject)Instantiate( Pillar.gameObject );
+					pillar.transform.position  = new Vector3( finish.transform.position.x, -4.05f, finish.transform.position.z );
+					pillar.gameObject.SetActive( true );
 					// Parenting ties the pillar to the block, so destroying the block also
 					// destroys the pillar.
-					ua.transform.parent  = i.transform;
+					pillar.transform.parent  = finish.transform;
 				}
 				GameObject spawn = null;
 				GameObject[] respawns = GameObject.FindGameObjectsWithTag( "Respawn" );
@@ -497,37 +477,23 @@ public class BuildX : MonoBehaviour {
 				// last one found is used.
 				while ( index < respawns.Length ) {
 					GameObject candidate = respawns[index];
-					if ( (
-							candidate.transform.parent == BuildTransform
-						) ) {
+					if ( (candidate.transform.parent == BuildTransform) ) {
 						spawn = candidate;
 					}
 					index++;
 				}
 				if ( spawn != null ) {
-					GameObject spawnPillar = (GameObject)(
-							Instantiate( 
-								Pillar.gameObject
-							)
-						);
-					(
-						spawnPillar
-					).transform.position  = new Vector3( spawn.transform.position.x, -4.05f, spawn.transform.position.z );
-					(spawnPillar).gameObject.SetActive( true );
-					(spawnPillar).transform.parent  = spawn.transform;
-					(
-						PivotController.CurrentObject
-					).position  = spawn.transform.position;
+					GameObject spawnPillar = (GameObject)Instantiate( Pillar.gameObject );
+					spawnPillar.transform.position  = new Vector3( spawn.transform.position.x, -4.05f, spawn.transform.position.z );
+					spawnPillar.gameObject.SetActive( true );
+					spawnPillar.transform.parent  = spawn.transform;
+					PivotController.CurrentObject.position  = spawn.transform.position;
 					
-					Vector3 positer = (
-						PivotController.CurrentObject
-					).position;
+					Vector3 pivotPosition = PivotController.CurrentObject.position;
 					// The pivot object takes the start's x and z but is always placed at height 2.
-					positer.y = 2;
+					pivotPosition.y = 2;
 					
-					(
-						PivotController.CurrentObject
-					).position  = positer;
+					PivotController.CurrentObject.position  = pivotPosition;
 				}
 			}
 	

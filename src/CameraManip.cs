@@ -16,26 +16,14 @@ public class CameraManip : MonoBehaviour {
 			DetectTouchMovement.Calculate();
 			if ( !(Mathf.Abs( DetectTouchMovement.pinchDistanceDelta ) <= 0) ) {
 				pinchAmount = DetectTouchMovement.pinchDistanceDelta;
-				(
-					MainCamera
-				).orthographicSize  = (
-											MainCamera.orthographicSize - pinchAmount/10
-										);
+				MainCamera.orthographicSize  = MainCamera.orthographicSize - pinchAmount/10;
 				// The size is held between 4 and 30.
-				if ( !((
-						MainCamera
-					).orthographicSize >= 4f) ) {
-					(
-						MainCamera
-					).orthographicSize  = 4f;
+				if ( !(MainCamera.orthographicSize >= 4f) ) {
+					MainCamera.orthographicSize  = 4f;
 				}
 				else {
-					if ( !((
-							MainCamera
-						).orthographicSize <= 30f) ) {
-						(
-							MainCamera
-						).orthographicSize  = 30f;
+					if ( !(MainCamera.orthographicSize <= 30f) ) {
+						MainCamera.orthographicSize  = 30f;
 					}
 				}
 			}
@@ -44,35 +32,23 @@ public class CameraManip : MonoBehaviour {
 				
 				// Each degree of two-finger turn rotates the pivot 1.8 degrees about y.
 				float rot = RotateP.rotation.eulerAngles.y + 1.8f*desiredRotation;
-				Quaternion quat = ( RotateP.rotation );
+				Quaternion quat = RotateP.rotation;
 				Vector3 eulers = quat.eulerAngles;
 				eulers.y = rot;
 				quat.eulerAngles = eulers;
 				
-				(
-					RotateP
-				).rotation  = quat;
+				RotateP.rotation  = quat;
 			}
 			// Pans shorter than 2 px (squared length 4) are ignored so small jitter does not move
 			// the view.
 			if ( !(DetectTouchMovement.panVector.sqrMagnitude <= 4f) ) {
-				panVectors[1] = (
-					RotateP.up
-				);
-				panVectors[0] = (
-					RotateP.right
-				);
+				panVectors[1] = RotateP.up;
+				panVectors[0] = RotateP.right;
 				
 				// The pan is scaled by the orthographic size, so a drag moves the view by the same
 				// screen distance at any zoom: 240 px at size 10 moves 10 units.
-				RotateP.position -= (
-										(
-											DetectTouchMovement.panVector.x*MainCamera.orthographicSize
-										) * panVectors[0]/240 +
-										(
-											DetectTouchMovement.panVector.y*MainCamera.orthographicSize
-										) * panVectors[1]/240
-									);
+				RotateP.position -= DetectTouchMovement.panVector.x*MainCamera.orthographicSize * panVectors[0]/240 +
+									DetectTouchMovement.panVector.y*MainCamera.orthographicSize * panVectors[1]/240;
 			}
 		}
 	
@@ -80,12 +56,8 @@ public class CameraManip : MonoBehaviour {
 		panVectors = new Vector3[2];
 		
 		
-		panVectors[0] = (
-			Vector3.right
-		);
-		panVectors[1] = (
-			Vector3.forward
-		);
+		panVectors[0] = Vector3.right;
+		panVectors[1] = Vector3.forward;
 	}
 	
 }

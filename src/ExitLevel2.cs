@@ -48,15 +48,9 @@ public class ExitLevel2 : MonoBehaviour
 		// active.
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			(
-				Cams[1].gameObject
-			).SetActive( true );
-			(
-				Cams[0].gameObject
-			).SetActive( false );
-			(
-				gameObject
-			).SetActive( false );
+			Cams[1].gameObject.SetActive( true );
+			Cams[0].gameObject.SetActive( false );
+			gameObject.SetActive( false );
 		}
 		if (Input.touchCount > 0)
 			if (Input.GetTouch(0).phase == TouchPhase.Began)
@@ -104,18 +98,10 @@ public class ExitLevel2 : MonoBehaviour
 		{
 			loadBuildRequested = false;
 			PivotController.Reset();
-			(
-				Cams[0].gameObject
-			).SetActive( false );
-			(
-				Cams[1].gameObject
-			).SetActive( true );
-			(
-				BuildTransform.gameObject
-			).SetActive( false );
-			(
-				gameObject
-			).SetActive( false );
+			Cams[0].gameObject.SetActive( false );
+			Cams[1].gameObject.SetActive( true );
+			BuildTransform.gameObject.SetActive( false );
+			gameObject.SetActive( false );
 		}
 	}
     public virtual void Main ()

@@ -57,12 +57,10 @@ public class connection2 : MonoBehaviour
 	public virtual IEnumerator  changeNick ( string usernamez ,string nicknamez  ) {
 		if(nicknamez != string.Empty)
 		{
-			WWWForm
-form = new WWWForm();
+			WWWForm form = new WWWForm();
 			form.AddField("username", usernamez);
 			form.AddField("nickname", nicknamez);
-			WWW
-retrieveReader = new WWW(nickURL,form);
+			WWW retrieveReader = new WWW(nickURL,form);
 		 
 			yield return retrieveReader;
 			while(retrieveReader.error != null && retrieveReader.error.Contains("DNS"))
@@ -120,8 +118,7 @@ retrieveReader = new WWW(nickURL,form);
 		if(  CheckForInternetConnection()  )
 		{
 			string rate_URL = rateURL+"?id="+id+"&rating="+rating;
-			WWW
-     retrieveReader = new WWW (rate_URL);
+			WWW retrieveReader = new WWW (rate_URL);
      
 		    yield return retrieveReader;
 		    string report = retrieveReader.text;
@@ -149,8 +146,7 @@ retrieveReader = new WWW(nickURL,form);
 		if(CheckForInternetConnection())
 		{
 			string retrieve_URL = retrieverecentURL+"?row="+row;
-			 WWW
-	 retrieveReader = new WWW (retrieve_URL);
+			WWW retrieveReader = new WWW (retrieve_URL);
 	     
 			    yield return retrieveReader;
 			    dataFile = retrieveReader.text;
@@ -162,8 +158,7 @@ retrieveReader = new WWW(nickURL,form);
 		if(CheckForInternetConnection())
 		{
 			string retrieve_URL = retrieveuserURL+"?username="+WWW.EscapeURL(usernamez);
-			 WWW
-	 retrieveReader = new WWW (retrieve_URL);
+			WWW retrieveReader = new WWW (retrieve_URL);
 	     
 			    yield return retrieveReader;
 			    dataFile = retrieveReader.text;
@@ -172,19 +167,15 @@ retrieveReader = new WWW(nickURL,form);
 	}
 	
 	public virtual string  ReturnValue ( int x ,bool y ,string z  ) {
-		string
-result;
 		if(y)
 		{
 			StartCoroutine(retrieveByRecent(x));
-			result = dataFile;
-			return result;
+			return dataFile;
 		}
 		else
 		{
 			StartCoroutine(retrieveByUser(z));
-			result = dataFile;
-			return result;
+			return dataFile;
 		}
 
 	}
