@@ -7,11 +7,11 @@ public class AchievementHolder :  MonoBehaviour
     private int ppi;
     
     public PlayerPrefsX prefs;
-    private bool[] ppxH;
+    private bool[] achievements;
 
     public AchievementHolder()
     {
-        ppxH = new bool[8];
+        achievements = new bool[8];
     }
     
     /// <summary>
@@ -24,17 +24,17 @@ public class AchievementHolder :  MonoBehaviour
         GameObject[] objs = GameObject.FindGameObjectsWithTag("AchHolder");
         if (objs.Length > 1)
             Destroy(this.gameObject);
-        ppxH = new bool[8];
+        achievements = new bool[8];
         if (PlayerPrefs.HasKey("Achievements"))
-            ppxH = PlayerPrefsX.GetBoolArray("Achievements");
+            achievements = PlayerPrefsX.GetBoolArray("Achievements");
         else
         {
             // Writes the all-false array under "Achievements" so later loads take the saved
             // branch.
             for (int i = 0; i < 8; i++)
             {
-                ppxH[i] = false;
-                PlayerPrefsX.SetBoolArray("Achievements", ppxH);
+                achievements[i] = false;
+                PlayerPrefsX.SetBoolArray("Achievements", achievements);
             }
         }
         

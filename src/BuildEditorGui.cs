@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class BuildEditorGui : MonoBehaviour
 {
-	private bool Qbool;
+	private bool showHelp;
 	
 	public Camera MainCam;
 	public bool loadWindow;
@@ -84,7 +84,7 @@ public class BuildEditorGui : MonoBehaviour
 		
 		SelectionSize = Screen.width / 5;
 		
-		// DescCoor holds the nine help-overlay rectangles drawn when Qbool is on; entries 2 to 6
+		// DescCoor holds the nine help-overlay rectangles drawn when showHelp is on; entries 2 to 6
 		// sit one button height (0.75 units) above the button they describe.
 		DescCoor[0] = new Rect(Screen.width - 1.75f * SelectionSize, 
 								 Screen.height - SelectionSize * 2.9f, 
@@ -216,7 +216,7 @@ public class BuildEditorGui : MonoBehaviour
 	public void OnGUI()
 	{
 		// The help overlay is drawn first so the buttons below draw over it.
-		if(Qbool)
+		if(showHelp)
 			for(int i = 0;i<9;++i)
 				GUI.DrawTextureWithTexCoords(DescCoor[i], DescPic, TexCoor[i]);
 	
@@ -231,7 +231,7 @@ public class BuildEditorGui : MonoBehaviour
 		if (GUI.Button(toggleRect, CamViewTex[0]))
 		{
 			toolbarInt = 8;
-			Qbool = !Qbool;
+			showHelp = !showHelp;
 		}
 		if (GUI.Button(homeRect, CamViewTex[1]))
 		{

@@ -50,7 +50,7 @@ private int twelfthScreen;
 private Rect refRect;
 
 private Rect rekt;
-private Rect r;
+private Rect tabRect;
 private Rect lnameRect;
 private Rect ldescRect;
 
@@ -101,7 +101,7 @@ public void Awake ()
 	twelfthScreen = (Screen.width)/12;
 	refRect = new Rect((Screen.width) /4, (Screen.height)/16, (Screen.width)/2, (Screen.height)/16);
 	rekt = new Rect(0, (0), (Screen.width), (Screen.height*0.8f));
-	r = new Rect((Screen.width)/12, (Screen.width)/12, (Screen.width*5)/6, (Screen.width)/9);
+	tabRect = new Rect((Screen.width)/12, (Screen.width)/12, (Screen.width*5)/6, (Screen.width)/9);
 	lnameRect = new Rect((Screen.width) /8, (Screen.width)/8, (Screen.width*0.75f), (Screen.width)/9);
 	ldescRect = new Rect((Screen.width) /10, (Screen.width)/4, (Screen.width*4/5), (Screen.height/2)-(Screen.height/16));
 	ButtonRects = new Rect[] {new Rect(Screen.width/24, Screen.height*0.75f, Screen.width*9/24, Screen.height/16), new Rect(Screen.width/2-Screen.height/24, Screen.height*0.75f, Screen.height/12, Screen.height/12), new Rect(Screen.width-Screen.width*10/24, Screen.height*0.75f, Screen.width*9/24, Screen.height/16)};
@@ -191,7 +191,7 @@ public IEnumerator dLoad0(int x)
 		report = retrieveReader.text;
 		
 		char returnChar = "\n"[0];
-		char commaChar = "|"[0];
+		char separatorChar = "|"[0];
 		
 		string[] dataLines = report.Split(returnChar);
 	
@@ -219,7 +219,7 @@ public IEnumerator dLoad0(int x)
 			
 		for(int i=0; i<dataLines.Length-1; i++)
 		{
-			string[] dataPair = dataLines[i].Split(commaChar);
+			string[] dataPair = dataLines[i].Split(separatorChar);
 			if(dataPair.Length > 5)
 			{	
 				if(dataPair[0] != null) UserLevelId[x+i] = dataPair[0];
@@ -275,7 +275,7 @@ public IEnumerator dLoad1()
 		report = retrieveReader.text;
 		
 		char returnChar = "\n"[0];
-		char commaChar = "|"[0];
+		char separatorChar = "|"[0];
 		
 		string[] dataLines = report.Split(returnChar);
 	
@@ -290,7 +290,7 @@ public IEnumerator dLoad1()
 		
 		for(int i=0; i<dataLines.Length-1; i++)
 		{
-			string[] dataPair = dataLines[i].Split(commaChar);
+			string[] dataPair = dataLines[i].Split(separatorChar);
 			if(dataPair.Length > 5)
 			{	
 				if(dataPair[0] != null) UserLevelId[i] = dataPair[0];
@@ -528,7 +528,7 @@ public IEnumerator dLoad2()
 		
 		
 		char returnChar = "\n"[0];
-		char commaChar = "|"[0];
+		char separatorChar = "|"[0];
 		
 		string[] dataLines = report.Split(returnChar);
 	
@@ -543,7 +543,7 @@ public IEnumerator dLoad2()
 		
 		for(int i=0; i<dataLines.Length-1; i++)
 		{
-			string[] dataPair = dataLines[i].Split(commaChar);
+			string[] dataPair = dataLines[i].Split(separatorChar);
 			if(dataPair.Length > 5)
 			{	
 				if(dataPair[0] != null) UserLevelId[i] = dataPair[0];
@@ -635,7 +635,7 @@ public void OnGUI ()
 		GUI.skin.label.alignment = TextAnchor.MiddleLeft;
 		GUI.skin.label.fontSize = SelectionSizeNick;
 	
-		levelSelect = GUI.SelectionGrid(r, levelSelect, levelNamesStringArray, 2);
+		levelSelect = GUI.SelectionGrid(tabRect, levelSelect, levelNamesStringArray, 2);
 	
 		if(levelSelect == 1)
 			if(GUI.Button(new Rect(Screen.width*0.1f, Screen.height*0.15f, Screen.width*0.8f, Screen.height*0.05f), stringToEdit))

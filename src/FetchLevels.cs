@@ -51,13 +51,13 @@ public class FetchLevels : MonoBehaviour {
 				string dataFile = retrieveReader.text;
 				Debug.Log(dataFile);
 				char returnChar = '\n';
-				char commaChar = '|';
+				char separatorChar = '|';
 				string[] dataLines = dataFile.Split(returnChar);
 
 				int last = 0;
 				for (int i = 0; i < dataLines.Length ; i++)
 				{
-					string[] dataPair = dataLines[i].Split(commaChar);
+					string[] dataPair = dataLines[i].Split(separatorChar);
 					
 					int levelNumber;
 					if (dataPair.Length > 3 && Int32.TryParse(dataPair[0], NumberStyles.None, CultureInfo.InvariantCulture, out levelNumber)) {
@@ -70,7 +70,7 @@ public class FetchLevels : MonoBehaviour {
 					}
 				}
 				
-				string rplc = dataLines[last].Split(commaChar)[0];
+				string rplc = dataLines[last].Split(separatorChar)[0];
 				int rplcint = Int32.Parse(rplc);
 				PlayerPrefs.SetInt("MaxLevel", rplcint);
 				UpdateNotice.gameObject.SetActive(true);

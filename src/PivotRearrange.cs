@@ -251,9 +251,9 @@ public partial class PivotRearrange : MonoBehaviour
             if (railmovement <= 2)
             {
                 Vector3 v = copy.position;
-                float mod = v.z + railsign * Time.deltaTime * 1.5f;
+                float copyZ = v.z + railsign * Time.deltaTime * 1.5f;
                 Vector3 v2;
-                copy.position = v2 = new Vector3(v.x, v.y, mod);
+                copy.position = v2 = new Vector3(v.x, v.y, copyZ);
                 railmovement += Time.deltaTime * 1.5f;
             }
             else
@@ -261,10 +261,10 @@ public partial class PivotRearrange : MonoBehaviour
                 CurrentObject.gameObject.SetActive(true);
                 Destroy(copy.gameObject);
                 // The rail sign comes from the sign of the rail tile's z scale.
-                float rR = CurrentObject.position.z + 2 * railsign;
+                float endZ = CurrentObject.position.z + 2 * railsign;
                 Vector3 v = CurrentObject.position;
                 Vector3 v2;
-                CurrentObject.position = v2 = new Vector3(v.x, v.y, rR);
+                CurrentObject.position = v2 = new Vector3(v.x, v.y, endZ);
                 railbool = false;
                 rotatebool = true;
                 RayCheck();
@@ -334,22 +334,22 @@ public partial class PivotRearrange : MonoBehaviour
         GameObject[] removeThis = GameObject.FindGameObjectsWithTag("ResetRemove");
         // Undoes each Warp fill: the tile (the FillCube's last child, after the cube's own) moves
         // back out of its FillCube, gets its tag and scale again, and the cube is removed.
-        foreach (GameObject ua in removeThis)
+        foreach (GameObject fillCube in removeThis)
         {
-            Transform ub = ua.transform.GetChild(ua.transform.childCount - 1);
-            ub.parent = ua.transform.parent;
-            ub.tag = "Warp";
-            ub.localScale = lScale;
-            Destroy(ua);
+            Transform warpTile = fillCube.transform.GetChild(fillCube.transform.childCount - 1);
+            warpTile.parent = fillCube.transform.parent;
+            warpTile.tag = "Warp";
+            warpTile.localScale = lScale;
+            Destroy(fillCube);
         }
-        GameObject[] uag = GameObject.FindGameObjectsWithTag("Tiny");
-        foreach (GameObject ub in uag) Destroy(ub);
+        GameObject[] tinies = GameObject.FindGameObjectsWithTag("Tiny");
+        foreach (GameObject tiny in tinies) Destroy(tiny);
         CurrentObject.rotation = Quaternion.identity;
         if (Application.loadedLevelName == "Levels2")
             if (CurrentLevel < 36)
             {
-                GameObject[] uc = GameObject.FindGameObjectsWithTag("Respawn");
-                foreach (GameObject ud in uc) if (ud.transform.parent == CurrentLevelTransform[CurrentLevel]) CurrentObject.position = ud.transform.position;
+                GameObject[] respawns = GameObject.FindGameObjectsWithTag("Respawn");
+                foreach (GameObject respawn in respawns) if (respawn.transform.parent == CurrentLevelTransform[CurrentLevel]) CurrentObject.position = respawn.transform.position;
             }
             else CurrentObject.position = GameObject.FindWithTag("Respawn").transform.position;
         else CurrentObject.position = GameObject.FindWithTag("Respawn").transform.position;
@@ -414,7 +414,7 @@ public partial class PivotRearrange : MonoBehaviour
         }
         else
         {
-            Transform ctf = null;
+            Transform brokenTile = null;
             // Each child of the block casts its own ray down, so a lying block checks both tiles
             // under it.
             foreach (Transform t in CurrentObject)
@@ -465,7 +465,7 @@ public partial class PivotRearrange : MonoBehaviour
                                 // The Broken tile is remembered on the first hit. A fall starts
                                 // only when the second hit is on that same tile, which happens
                                 // when an upright block covers it with both children.
-                                if (brokeCount == 1) ctf = hit.transform;
+                                if (brokeCount == 1) brokenTile = hit.transform;
                             }
                             else
                             {
@@ -561,7 +561,7 @@ public partial class PivotRearrange : MonoBehaviour
                 }
             }
             canend = true;
-            if (brokeCount == 2 && ctf == hit.transform)
+            if (brokeCount == 2 && brokenTile == hit.transform)
             {
                 brokebool = true;
                 StartCoroutine(FreeFall(hit.transform));

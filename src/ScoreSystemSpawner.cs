@@ -11,11 +11,11 @@ public class ScoreSystemSpawner : MonoBehaviour {
 	{
 		if (spawnPending)
 		{
-			foreach (Transform transert in targetTransforms )
+			foreach (Transform target in targetTransforms )
 			{
 				// Only direct children of each target get a "ScoreSystem" instance; deeper
 				// children are skipped.
-				foreach ( Transform t in transert )
+				foreach ( Transform t in target )
 				{
 					GameObject go;
 					go = (GameObject) Instantiate( scoreSystemPrefab.gameObject );

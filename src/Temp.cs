@@ -191,9 +191,9 @@ public class Temp : MonoBehaviour {
 		// Consumed in the same frame it is seen, so setting it again before Update runs still
 		// yields one spawn.
 		if (SpawnPending == true) {
-			Transform Lol;
-			Lol = (Transform)Instantiate (SpawnPrefab,new Vector3 (0,65.45f,-10.5f),Quaternion.identity);
-			Lol.gameObject.SetActive(true);
+			Transform spawned;
+			spawned = (Transform)Instantiate (SpawnPrefab,new Vector3 (0,65.45f,-10.5f),Quaternion.identity);
+			spawned.gameObject.SetActive(true);
 			SpawnPending = false;
 		}
 

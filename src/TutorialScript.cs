@@ -53,7 +53,7 @@ public class TutorialScript : MonoBehaviour {
 	
 	private Transform MoveCamObject;
 	
-	private int smth;
+	private int enableAfterLerp;
 	
 	public bool isInputReady=true;
 	public bool isAnimating=true;
@@ -230,14 +230,14 @@ public class TutorialScript : MonoBehaviour {
 					else if(IT==SpecialEvent.LerpCameraPlusSetActiveMainScript){
 						PivotController.brokebool=false;
 						PivotController.OrientationInt=4;
-						smth=1;
+						enableAfterLerp=1;
 						MoveCamObject= events[CE].textFields[c].LerpObject;
 					}
 					else if(IT==SpecialEvent.LerpCameraPlusSetActiveMainScriptPlusArrow){
 						PivotController.brokebool=false;
 						PivotController.OrientationInt=4;
 						StartCoroutine(ArrowControl(events[CE].textFields[c].typeOfArrow));
-						smth=1;
+						enableAfterLerp=1;
 						MoveCamObject= events[CE].textFields[c].LerpObject;
 					}
 					else if(IT==SpecialEvent.SubTextPlusObjectMobile){
@@ -365,10 +365,10 @@ public class TutorialScript : MonoBehaviour {
 			yield return null;
 		}
 		isAnimating=true;
-		// smth is set by the LerpCameraPlusSetActive events. The controller is re-enabled only
+		// enableAfterLerp is set by the LerpCameraPlusSetActive events. The controller is re-enabled only
 		// after the camera has arrived, so input can't act mid-move.
-		if(smth==1){
-			smth=0;
+		if(enableAfterLerp==1){
+			enableAfterLerp=0;
 			PivotController.enabled=true;
 			
 		}
