@@ -195,8 +195,6 @@ public IEnumerator dLoad0(int x)
 		
 		string[] dataLines = report.Split(returnChar);
 	
-		ArrayList buildDataPairs = new ArrayList();
-	
 		if(UserLevelNames.Length == 0)
 		{
 			UserLevelId = new string[dataLines.Length-1];
@@ -279,8 +277,6 @@ public IEnumerator dLoad1()
 		
 		string[] dataLines = report.Split(returnChar);
 	
-		ArrayList buildDataPairs = new ArrayList();
-	
 		UserLevelId = new string[dataLines.Length-1];
 		UserLevelNames = new string[dataLines.Length-1];
 		UserLevelStr = new string[dataLines.Length-1];
@@ -323,9 +319,7 @@ public IEnumerator AssNick()
 public void Update ()
 {
 	
-	bool dn = true;
-	
-	if(kb != null && kb.done && kbool == dn)
+	if(kb != null && kb.done && kbool)
 	{
 		kbool = false;
 		StartCoroutine(dLoad2());
@@ -531,8 +525,6 @@ public IEnumerator dLoad2()
 		char separatorChar = "|"[0];
 		
 		string[] dataLines = report.Split(returnChar);
-	
-		ArrayList buildDataPairs = new ArrayList();
 	
 		UserLevelId = new string[dataLines.Length-1];
 		UserLevelNames = new string[dataLines.Length-1];

@@ -28,16 +28,14 @@ public class MenuKvader : MonoBehaviour
 	public Vector3 rayvector = Vector3.zero;
 
 	public void Update(){
-		bool should=true;
-
 		BoundsSize=CurrentObject.collider.bounds.size;
 		// A new random direction is drawn only while idle: not mid-tip, not on a rail, not turning
 		// on a rotation tile.
-		if(canbool==should&&!railbool&&!rotatebool)
+		if(canbool&&!railbool&&!rotatebool)
 		{
 			direction=Random.value;
 		}
-		if(direction<0.25f&&canbool==should&&!railbool&&!rotatebool)
+		if(direction<0.25f&&canbool&&!railbool&&!rotatebool)
 		{
 			rayvector=Vector3.right;
 			RotateAxis=Vector3.back;
@@ -46,7 +44,7 @@ public class MenuKvader : MonoBehaviour
 			rotation=0;
 			CheckRay();
 		}
-		else if (direction >= 0.25f && direction < 0.5f&&canbool==should&&!railbool&&!rotatebool)
+		else if (direction >= 0.25f && direction < 0.5f&&canbool&&!railbool&&!rotatebool)
 		{
 			rayvector=Vector3.back;
 			RotateAxis=Vector3.left;
@@ -55,7 +53,7 @@ public class MenuKvader : MonoBehaviour
 			CheckRay();
 
 		}
-		else if (direction >= 0.5f && direction < 0.75f&&canbool==should&&!railbool&&!rotatebool)
+		else if (direction >= 0.5f && direction < 0.75f&&canbool&&!railbool&&!rotatebool)
 		{
 			rayvector=Vector3.forward;
 			RotateAxis=Vector3.right;
@@ -63,7 +61,7 @@ public class MenuKvader : MonoBehaviour
 			rotation=0;
 			CheckRay();
 		}
-		else if (direction >= 0.75f && direction <= 1&&canbool==should&&!railbool&&!rotatebool)
+		else if (direction >= 0.75f && direction <= 1&&canbool&&!railbool&&!rotatebool)
 		{
 			rayvector=Vector3.left;
 			RotateAxis=Vector3.forward;
@@ -75,12 +73,12 @@ public class MenuKvader : MonoBehaviour
 		{
 			Rotate();
 		}
-		if(railbool==should)
+		if(railbool)
 		{
 			RailMove();
 
 		}
-		if(rotatebool==should)
+		if(rotatebool)
 		{
 			RotationF();
 			

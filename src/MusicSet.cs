@@ -32,8 +32,7 @@ public class MusicSet : MonoBehaviour {
 		
 	}
 	public void Update() {
-		bool should=true;
-		if(FadeOut==should)
+		if(FadeOut)
 		{
 			// Volume drops 0.9 per second; from 0.5 that takes about half a second before the
 			// player is destroyed.

@@ -64,8 +64,7 @@ public partial class PivotRearrange : MonoBehaviour
         if (GameObject.FindWithTag("Respawn") != null) CurrentObject.position = GameObject.FindWithTag("Respawn").transform.position;
         Vector3 v = CurrentObject.position;
         float height = 2;
-        Vector3 v2;
-        CurrentObject.position = v2 = new Vector3(v.x, v.y = height, v.z);
+        CurrentObject.position = new Vector3(v.x, height, v.z);
         VectorCheck = new Vector2[4];
         AngleCheck = new float[4];
         // Swipe reference directions, tilted by about 18 degrees from the screen axes. Index 0 to
@@ -215,7 +214,6 @@ public partial class PivotRearrange : MonoBehaviour
 
     void FixedUpdate()
     {
-        bool rb = true;
         if (!canbool)
             if (rotation <= 87)
             {
@@ -227,16 +225,13 @@ public partial class PivotRearrange : MonoBehaviour
                 CurrentObject.gameObject.SetActive(true);
                 float nx = Mathf.Round(CurrentObject.position.x);
                 Vector3 v = CurrentObject.position;
-                Vector3 v2;
-                CurrentObject.position = v2 = new Vector3(nx, v.y, v.z);
+                CurrentObject.position = new Vector3(nx, v.y, v.z);
                 float ny = Mathf.Round(CurrentObject.position.y);
                 Vector3 v3 = CurrentObject.position;
-                Vector3 v4;
-                CurrentObject.position = v4 = new Vector3(v3.x, ny, v3.z);
+                CurrentObject.position = new Vector3(v3.x, ny, v3.z);
                 float nz = Mathf.Round(CurrentObject.position.z);
                 Vector3 v5 = CurrentObject.position;
-                Vector3 v6;
-                CurrentObject.position = v6 = new Vector3(v5.x, v5.y, nz);
+                CurrentObject.position = new Vector3(v5.x, v5.y, nz);
                 if (copy != null) Destroy(copy.gameObject);
                 // The turn is applied to the hidden block only after its position is rounded, so
                 // rounding error from the animated copy never builds up over many moves.
@@ -247,13 +242,12 @@ public partial class PivotRearrange : MonoBehaviour
 
         // The rail ride moves the copy 1.5 units per second along z. The real block then jumps 2
         // units in the sign of the rail, which matches the distance the copy covered.
-        if (railbool == rb)
+        if (railbool)
             if (railmovement <= 2)
             {
                 Vector3 v = copy.position;
                 float copyZ = v.z + railsign * Time.deltaTime * 1.5f;
-                Vector3 v2;
-                copy.position = v2 = new Vector3(v.x, v.y, copyZ);
+                copy.position = new Vector3(v.x, v.y, copyZ);
                 railmovement += Time.deltaTime * 1.5f;
             }
             else
@@ -263,8 +257,7 @@ public partial class PivotRearrange : MonoBehaviour
                 // The rail sign comes from the sign of the rail tile's z scale.
                 float endZ = CurrentObject.position.z + 2 * railsign;
                 Vector3 v = CurrentObject.position;
-                Vector3 v2;
-                CurrentObject.position = v2 = new Vector3(v.x, v.y, endZ);
+                CurrentObject.position = new Vector3(v.x, v.y, endZ);
                 railbool = false;
                 rotatebool = true;
                 RayCheck();
@@ -355,8 +348,7 @@ public partial class PivotRearrange : MonoBehaviour
         else CurrentObject.position = GameObject.FindWithTag("Respawn").transform.position;
         float height = 2;
         Vector3 v = CurrentObject.position;
-        Vector3 v2;
-        CurrentObject.position = v2 = new Vector3(v.x, v.y = height, v.z);
+        CurrentObject.position = new Vector3(v.x, height, v.z);
         Moves = 0;
         StartCoroutine(MoveObject(cameraTransform, cameraTransform.position, CurrentObject.position, .6f));
     }
@@ -392,8 +384,7 @@ public partial class PivotRearrange : MonoBehaviour
         Addition = true;
         float height = -1;
         Vector3 v = CurrentObject.position;
-        Vector3 v2;
-        CurrentObject.position = v2 = new Vector3(v.x, v.y = height, v.z);
+        CurrentObject.position = new Vector3(v.x, height, v.z);
         // The filling block becomes part of the level it fills, so it stays when the level is
         // hidden.
         if (GameObject.FindWithTag("Respawn") != null) CurrentObject.parent = GameObject.FindWithTag("Respawn").transform.parent;
@@ -404,7 +395,6 @@ public partial class PivotRearrange : MonoBehaviour
     public void RayCheck()
     {
         RaycastHit hit = new RaycastHit();
-        bool trueVar = true;
         // A block set to die is reset here instead of checking tiles.
         if (isPrepearedToDie)
         {
@@ -429,7 +419,7 @@ public partial class PivotRearrange : MonoBehaviour
                         // makes sure End starts only once even if two children are over the goal.
                         if (CurrentObject.collider.bounds.size.y > 3)
                         {
-                            if (canend == trueVar)
+                            if (canend)
                             {
                                 canend = false;
                                 StartCoroutine(End());
@@ -521,7 +511,7 @@ public partial class PivotRearrange : MonoBehaviour
                                             {
                                                 if (!railbool && !deadbool)
                                                 {
-                                                    if (rotatebool == trueVar)
+                                                    if (rotatebool)
                                                     {
                                                         RotateAxis = Vector3.up;
                                                         RotatePoint = hit.transform.position;
@@ -584,7 +574,7 @@ public partial class PivotRearrange : MonoBehaviour
                 rotateCount = 0;
             }
             else rotateCount = 0;
-            if (deadbool == trueVar) Reset();
+            if (deadbool) Reset();
             if (railorient[0] != 0 || railorient[1] != 0)
                 if (Mathf.Abs(railorient[0] + railorient[1]) < 1)
                 {

@@ -135,8 +135,6 @@ public class Settings2 : MonoBehaviour {
 	//Update Touch input
 	public void Update ()
 	{
-		bool cc = true;
-		
 		// Shows the server's reply once per nickname request; the flag is cleared so later frames
 		// do not overwrite other status text.
 		if(NicknameCheckPending && Connection.reportHolder!=string.Empty)
@@ -176,7 +174,7 @@ public class Settings2 : MonoBehaviour {
 			}
 			else if(SliderInt == 3 && Squares[4].GetComponent<GUITexture>().guiTexture.HitTest(Input.mousePosition))
 			{
-				if(ReverseBool == cc)
+				if(ReverseBool)
 				{
 					Squares[4].GetComponent<GUITexture>().guiTexture.texture = Tick[0];
 					ReverseBool = false;
@@ -237,7 +235,7 @@ public class Settings2 : MonoBehaviour {
 			
 		// kbool makes the finished keyboard be handled only once, since kb stays non-null and done
 		// after it closes.
-		if(kb!=null && kb.done && PlayerPrefs.HasKey("GCname") && kbool == cc)
+		if(kb!=null && kb.done && PlayerPrefs.HasKey("GCname") && kbool)
 		{
 			// The nickname is only sent to the server when the word filter accepts it; otherwise
 			// the keyboard result stays pending and the warning is shown.
@@ -253,7 +251,7 @@ public class Settings2 : MonoBehaviour {
 			else
 				TextSettings[6].GetComponent<GUIText>().guiText.text = "Nickname contains\r\n offensive words";
 		}
-		if(kb!=null && kb.done && !PlayerPrefs.HasKey("GCname") && kbool == cc)
+		if(kb!=null && kb.done && !PlayerPrefs.HasKey("GCname") && kbool)
 		{
 			kbool = false;
 			TextSettings[6].GetComponent<GUIText>().guiText.text = "Log in to \r\n gamecenter first";
@@ -263,12 +261,11 @@ public class Settings2 : MonoBehaviour {
 	
 	public void OnApplicationPause ()
 	{
-		bool f = true;
 		// Audio values are only stored once the player has dragged that slider, so untouched
 		// settings keep their saved value.
-		if(TemperSpeed == f)
+		if(TemperSpeed)
 			PlayerPrefs.SetFloat("MusicSpeed", AudioSet.pitch);
-		if(TemperVolume == f)
+		if(TemperVolume)
 			PlayerPrefs.SetFloat("MusicVolume", AudioSet.volume);
 		PlayerPrefs.SetFloat("SliderSpeed", Squares[0].position.x);
 		PlayerPrefs.SetFloat("SliderVolume", Squares[1].position.x);
@@ -279,10 +276,9 @@ public class Settings2 : MonoBehaviour {
 	}
 	public void OnApplicationQuit ()
 	{
-		bool f = true;
-		if(TemperSpeed == f)
+		if(TemperSpeed)
 			PlayerPrefs.SetFloat("MusicSpeed", AudioSet.pitch);
-		if(TemperVolume == f)
+		if(TemperVolume)
 			PlayerPrefs.SetFloat("MusicVolume", AudioSet.volume);
 		PlayerPrefs.SetFloat("SliderSpeed", Squares[0].position.x);
 		PlayerPrefs.SetFloat("SliderVolume", Squares[1].position.x);
@@ -292,11 +288,10 @@ public class Settings2 : MonoBehaviour {
 	}
 	public void SavePrefs ()
 	{
-		bool f = true;
 		// Unlike pause and quit, speed is saved even if the slider was never touched, so a reverse
 		// toggle alone is still stored.
 		PlayerPrefs.SetFloat("MusicSpeed", AudioSet.pitch);
-		if(TemperVolume == f)
+		if(TemperVolume)
 			PlayerPrefs.SetFloat("MusicVolume", AudioSet.volume);
 		PlayerPrefs.SetFloat("SliderSpeed", Squares[0].position.x);
 		PlayerPrefs.SetFloat("SliderVolume", Squares[1].position.x);
