@@ -360,18 +360,18 @@ public void Update ()
 	if(isBusy)
 		arr.angle += Time.deltaTime * 270;
 	
-	int a;
+	int rating;
 	
 	if(StarSelect!=5)
 	{
-		a = StarSelect+1;
+		rating = StarSelect+1;
 		StarSelect = 5;
 		
 	//Now you can determine what rating the user chose on a specific Level.
 	
 		if(!rateStr[0].Contains(","+UserLevelId[referenced]+"."))
 		{
-			StartCoroutine(Rate(a));
+			StartCoroutine(Rate(rating));
 		}
 	}
 	if(prevVal != levelSelect)

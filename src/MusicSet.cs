@@ -23,8 +23,8 @@ public class MusicSet : MonoBehaviour {
 		if(Application.loadedLevelName=="Tutorial")
 			((AudioSource)transform.GetComponent(typeof(AudioSource))).audio.volume=0;
 
-		GameObject[] a= GameObject.FindGameObjectsWithTag("MusicCont");
-		if(a.Length>1)
+		GameObject[] players= GameObject.FindGameObjectsWithTag("MusicCont");
+		if(players.Length>1)
 		{
 			Destroy(this.gameObject);
 		}

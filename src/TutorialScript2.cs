@@ -20,11 +20,11 @@ public class TutorialScript2 : MonoBehaviour
 
 	public IEnumerator Start()
 {
-    int xx = 0;
-    foreach (Transform I  in Texts[0])
+    int index = 0;
+    foreach (Transform subtext in Texts[0])
     {
-        Subtexts[xx] = I;
-        xx++;
+        Subtexts[index] = subtext;
+        index++;
     }
     yield return null;
     Kvader.position = new Vector3(-6, 2, 0);
@@ -74,11 +74,11 @@ public class TutorialScript2 : MonoBehaviour
 				{
 					CheckEnd = true;
 				}
-				int xx = 0;
-				foreach (Transform I  in Texts[CurrentText])
+				int index = 0;
+				foreach (Transform subtext in Texts[CurrentText])
 				{
-					Subtexts[xx] = I;
-					xx++;
+					Subtexts[index] = subtext;
+					index++;
 				}
 			}
 		}
